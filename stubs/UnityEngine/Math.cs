@@ -1,0 +1,130 @@
+// Stand-in for Unity: vectors, quaternions, colours, Mathf and the seedable Random.
+using System;
+
+namespace UnityEngine
+{
+	public struct Vector2
+	{
+		public float x, y;
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
+		public static Vector2 zero => new Vector2(0, 0);
+		public static Vector2 one => new Vector2(1, 1);
+		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
+		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
+		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+		public override string ToString() => $"({x:F1}, {y:F1})";
+	}
+
+	public struct Vector3
+	{
+		public float x, y, z;
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3(float x, float y) : this(x, y, 0) { }
+		public static Vector3 zero => new Vector3(0, 0, 0);
+		public static Vector3 one => new Vector3(1, 1, 1);
+		public static Vector3 up => new Vector3(0, 1, 0);
+		public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
+		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
+		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+		public static Vector3 operator *(float d, Vector3 a) => a * d;
+		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
+		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+		public override bool Equals(object o) => o is Vector3 v && this == v;
+		public override int GetHashCode() => HashCode.Combine(x, y, z);
+		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+		public static Vector3 MoveTowards(Vector3 a, Vector3 b, float maxDelta)
+		{
+			Vector3 d = b - a;
+			float m = d.magnitude;
+			return m <= maxDelta || m < 1e-5f ? b : a + d / m * maxDelta;
+		}
+		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
+	}
+
+	public struct Quaternion
+	{
+		public float x, y, z, w;
+		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+		// Only rotations about z are used by the 2D game: kept as an angle.
+		public static Quaternion Euler(float ex, float ey, float ez)
+		{
+			float h = ez * Mathf.Deg2Rad / 2;
+			return new Quaternion(0, 0, Mathf.Sin(h), Mathf.Cos(h));
+		}
+		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
+		public Vector3 eulerAngles => new Vector3(0, 0, 2 * Mathf.Atan2(z, w) * Mathf.Rad2Deg);
+	}
+
+	public struct Color
+	{
+		public float r, g, b, a;
+		public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public static Color white => new Color(1, 1, 1);
+		public static Color black => new Color(0, 0, 0);
+		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
+		public static Color grey => gray;
+		public static Color red => new Color(1, 0, 0);
+		public static Color green => new Color(0, 1, 0);
+		public static Color blue => new Color(0, 0, 1);
+		public static Color yellow => new Color(1, 0.92f, 0.016f);
+		public static Color clear => new Color(0, 0, 0, 0);
+		public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
+		public static bool operator !=(Color x, Color y) => !(x == y);
+		public override bool Equals(object o) => o is Color c && this == c;
+		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
+		public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
+	}
+
+	public static class Mathf
+	{
+		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+		public static float Sin(float f) => (float)Math.Sin(f);
+		public static float Cos(float f) => (float)Math.Cos(f);
+		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+		public static float Sqrt(float f) => (float)Math.Sqrt(f);
+		public static float Abs(float f) => Math.Abs(f);
+		public static int Abs(int f) => Math.Abs(f);
+		public static float Min(float a, float b) => Math.Min(a, b);
+		public static float Max(float a, float b) => Math.Max(a, b);
+		public static int Min(int a, int b) => Math.Min(a, b);
+		public static int Max(int a, int b) => Math.Max(a, b);
+		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
+		public static float Clamp01(float v) => Clamp(v, 0f, 1f);
+		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+		public static int RoundToInt(float f) => (int)Math.Round(f);
+		public static int FloorToInt(float f) => (int)Math.Floor(f);
+		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+		public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime)
+		{
+			smoothTime = Math.Max(0.0001f, smoothTime);
+			float omega = 2f / smoothTime, x = omega * Time.deltaTime;
+			float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
+			float change = current - target;
+			float temp = (velocity + omega * change) * Time.deltaTime;
+			velocity = (velocity - omega * temp) * exp;
+			float output = target + (change + temp) * exp;
+			if ((target - current > 0f) == (output > target)) { output = target; velocity = 0; }
+			return output;
+		}
+	}
+
+	// Seeded by Settings.Seed at each Player.Reset, so a run can be replayed.
+	public static class Random
+	{
+		internal static System.Random rng_ = new System.Random(1);
+		public static int Range(int min, int max) => min >= max ? min : rng_.Next(min, max);
+		public static float Range(float min, float max) => min + (float)rng_.NextDouble() * (max - min);
+		public static float value => (float)rng_.NextDouble();
+	}
+}
