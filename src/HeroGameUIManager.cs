@@ -341,7 +341,7 @@ public class HeroGameUIManager : MonoBehaviour
 					effectPosition_.y = 230;
 					effectPosition_.z = 0;
 					questObj_.myTransform_.localPosition = effectPosition_;
-					questObj_.SetObjectInfo((int)E_OBJECTTYPE.QUEST);
+					questObj_.SetObjectInfo((int)E_OBJECTTYPE.QUEST, ObjectControl.MOVE_LEFT);
 					mainManager_.PlaySound((int)E_SNDINDEX.QUEST_EFFECT);
 				}
 			}

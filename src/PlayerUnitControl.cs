@@ -264,7 +264,7 @@ public class PlayerUnitControl : MonoBehaviour {
                                     gainGold = targetEnemyUnitControl_.npcInfo_.getGold_ - gainGoldRandom;
                                 }
 
-                                int achievementAddGoldPercent = unitManager_.statusManager_.achievementAddGold_;
+                                int achievementAddGoldPercent = (int)unitManager_.statusManager_.achievementAddGold_;
                                 gainGold += (int)(gainGold * (achievementAddGoldPercent / 100f));
 
                                 stringBuilder_.Remove(0, stringBuilder_.Length);

@@ -661,6 +661,7 @@ public class ShopUIManager : MonoBehaviour
             
             HeroGlobal.Instance.myHeroInfo_g.bodyImageName_ = trgtPartsFileName.ToString();
             PlayerPrefs.SetString("BodyImageName", HeroGlobal.Instance.myHeroInfo_g.bodyImageName_);
+            uiMainManager_.gameUIManager_.levelUpUIManager_.SetEnableUI(HeroGlobal.Instance.myHeroInfo_g.bodyImageName_);
             // The in-game unit and the shop preview both reload sprites so the new body shows in
             // both places.
             uiMainManager_.mainManager_.unitManager_.playerUnit_.UpdateResource();

@@ -29,7 +29,7 @@ public class SpriteEffectControl : MonoBehaviour {
         myTransform_ = gameObject.transform;
     }
 
-    public void CreateEffect(Vector3 position, string imageName, int maxFrameCnt, float frameInterval, bool bDestroy, float addLastTime, bool bLoop = false) {
+    public void CreateEffect(Vector3 position, string imageName, int maxFrameCnt, float frameInterval, bool bDestroy = false, float addLastTime = 0f, bool bLoop = false) {
         myTransform_.localPosition = position;
         bStart_ = true;
         bLoop_ = bLoop;
