@@ -1,0 +1,30 @@
+using UnityEngine;
+
+// What a scene file would hold, made in code: objects named after their component, parts, prefabs.
+static class Scene
+{
+	public static T Add<T>(string name = null, Component parent = null, bool active = true) where T : Component
+	{
+		var go = Object(name ?? typeof(T).Name, parent, active);
+		return go.AddComponent<T>();
+	}
+
+	public static GameObject Object(string name, Component parent = null, bool active = true)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent.transform, false);
+		go.SetActive(active);
+		return go;
+	}
+
+	// A part named as the fill would name it (Owner.field_), below the owner or another parent.
+	public static T Child<T>(Component owner, string field, Component parent = null, bool active = true) where T : Component => Add<T>(owner.name + "." + field, parent ?? owner, active);
+
+	public static T Prefab<T>(string name) where T : Component
+	{
+		var c = Add<T>(name);
+		Player.MakePrefab(c.gameObject);
+		Player.FillPrefab(c.gameObject);
+		return c;
+	}
+}
