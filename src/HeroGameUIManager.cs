@@ -601,7 +601,7 @@ public class HeroGameUIManager : MonoBehaviour
 	{
 		int firstPlay = PlayerPrefs.GetInt("FirstPlay");
 		
-		// The flag is saved before the achievement call, so this runs once per stored profile.
+		// The flag is saved before the achievement call, so this runs once per run (NewStartGame clears it).
 		if (firstPlay == 0)
 		{
 			PlayerPrefs.SetInt("FirstPlay", 1);
@@ -1235,9 +1235,9 @@ public class HeroGameUIManager : MonoBehaviour
 	//퀘스트 완료 (성공)
 	private void ClearQuest()
 	{
-		int mySoul = PlayerPrefs.GetInt("MyGold");
+		int mySoul = PlayerPrefs.GetInt("MySoul");
 		mySoul += selectedQuestInfo_.getSoul_;
-		PlayerPrefs.SetInt("MyGold", mySoul);
+		PlayerPrefs.SetInt("MySoul", mySoul);
 		UpdateMyMoney();
 
 		mainManager_.achievementManager_.SetType18();

@@ -107,6 +107,10 @@ public class HeroUnitManager : MonoBehaviour {
 		PlayerPrefs.SetInt("BattlePower", 0);
 		PlayerPrefs.SetInt("MyGold", 0);
 		PlayerPrefs.SetInt("MyScore", 0);
+		// Each run starts its adventures over from the first, and counts as a new generation
+		// when UpdateMyInfo below sees FirstPlay 0.
+		PlayerPrefs.SetInt("MaxAdventure", 1);
+		PlayerPrefs.SetInt("FirstPlay", 0);
 		myInfo.level_ = 1;
 		
 		LoadGameInfo();
@@ -348,7 +352,9 @@ public class HeroUnitManager : MonoBehaviour {
 			if(objectId == OBJECT_FEVER && (bFeverTime_ || bFeverReady_)){
 				continue;
 			}
-			if(Random.Range(0f, 100f) >= HeroGlobal.Instance.objectTable_g[objectId].appearRate_){
+			// Items that raise the fever rate make the fever object come more often.
+			float appearRate = HeroGlobal.Instance.objectTable_g[objectId].appearRate_ + (objectId == OBJECT_FEVER ? statusManager_.GetFeverRateUp() : 0);
+			if(Random.Range(0f, 100f) >= appearRate){
 				continue;
 			}
 			

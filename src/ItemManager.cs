@@ -80,7 +80,7 @@ public class ItemManager : MonoBehaviour {
 		itemBuildUpRateUp_ = 0;
 		itemDropRateUp_ = 0;
 		itemThunderRate_ = 0;
-		
+		unitManager_.feverPlayTime_ = HeroUnitManager.DEFALT_FEVER_PLAY_TIME;
 		
 		int equipItemId = PlayerPrefs.GetInt("EquipItem1");
 		if(equipItemId > 0){
