@@ -382,7 +382,6 @@ public class HeroUnitManager : MonoBehaviour {
 			if(objectControl.touchCnt_ == 1){
 				bFeverReady_ = true;
 				gameUIManager_.feverTimeGage_.fillAmount = 0f;
-				gameUIManager_.feverTimeGageTween_.gameObject.SetActive(true);
 				gameUIManager_.feverTimeGageTween_.Play(true);
 			}
 			gameUIManager_.CreateFeverGainEffect(objectControl.myTransform_.localPosition, gameObject, objectControl.touchCnt_);

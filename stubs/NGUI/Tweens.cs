@@ -9,12 +9,15 @@ public class UIPlayTween : MonoBehaviour
 	public string callWhenFinished;
 	bool shown_;
 
-	// Forward shows the target, reverse hides it; objects are never deactivated.
+	// Forward shows the target (switching it on, as NGUI's enable-then-play does), reverse hides it
+	// without switching it off.
 	public void Play(bool forward)
 	{
 		shown_ = forward;
+		GameObject target = tweenTarget != null ? tweenTarget : gameObject;
+		if (forward && !target.activeSelf) target.SetActive(true);
 		float wait = 0f;
-		foreach (TweenAlpha t in (tweenTarget != null ? tweenTarget : gameObject).GetComponents<TweenAlpha>())
+		foreach (TweenAlpha t in target.GetComponents<TweenAlpha>())
 		{
 			if (t.tweenGroup != tweenGroup) continue;
 			t.Play(forward);

@@ -40,6 +40,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			foreach (var g in roots_.ToArray()) DestroyNow(g);
 			roots_.Clear(); invokes_.Clear(); coroutines_.Clear(); destroyQueue_.Clear(); Errors.Clear();
 			Time.time = 0; Input.escape_ = false; Quit = false; pendingScene_ = null; CurrentScene = null;
 			Random.rng_ = new System.Random(Settings.Seed);
@@ -49,7 +50,7 @@ namespace UnityEngine
 		public static void LoadScene(string name)
 		{
 			if (!scenes_.TryGetValue(name, out Action build)) throw new ArgumentException("No scene named " + name);
-			foreach (var g in roots_.ToArray()) Unload(g);
+			foreach (var g in roots_.ToArray()) DestroyNow(g);
 			roots_.Clear(); invokes_.Clear(); coroutines_.Clear(); destroyQueue_.Clear(); pendingScene_ = null;
 			CurrentScene = name;
 			loading_ = true;
@@ -176,11 +177,6 @@ namespace UnityEngine
 			c.destroyed_ = true;
 			invokes_.RemoveAll(i => i.target == (object)c);
 			coroutines_.RemoveAll(r => r.owner_ == (object)c);
-		}
-
-		static void Unload(GameObject g)
-		{
-			foreach (var t in Tree(g).ToList()) { t.destroyed_ = true; foreach (var k in t.components_) k.destroyed_ = true; }
 		}
 
 		// Calls a method of that name (public or not, with 0 or 1 argument); false when there is none.
