@@ -24,6 +24,8 @@ static class Game
 		typeof(HeroGlobal).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		AndroidInAppPurchaseManager.TestAnswerPaid = false;
 		UnityEngine.Advertisements.Advertisement.TestResult = UnityEngine.Advertisements.ShowResult.Finished;
+		TapjoyUnity.Tapjoy.TestBalance = 0;
+		if (GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED) GooglePlayConnection.instance.disconnect();
 		Player.RegisterScene("SceneHeroTitle", TitleScene.Build);
 		Player.RegisterScene("SceneHeroGame", GameScene.Build);
 		Player.RegisterScene("SceneNguiExamples", NguiExamplesScene.Build);

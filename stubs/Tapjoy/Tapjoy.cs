@@ -1,4 +1,5 @@
-// Stands in for the Tapjoy SDK: a local currency balance (from 0) answered through Tapjoy's events.
+// Stands in for the Tapjoy SDK: a local currency balance (from 0) answered through Tapjoy's events;
+// nothing earns currency: only a test's own `Tapjoy.TestBalance = n` (for tests only) sets the balance.
 using System;
 using UnityEngine;
 
@@ -15,6 +16,9 @@ namespace TapjoyUnity
 		const string CURRENCY = "Soul";
 		static int balance_;
 		static int userLevel_;
+
+		/// <summary>For tests only: sets the currency balance, as offers completed on the wall would.</summary>
+		public static int TestBalance { set { balance_ = value; } }
 
 		public static void GetCurrencyBalance()
 		{
