@@ -11,8 +11,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime => Player.StepSeconds;
-		public static float fixedDeltaTime => Player.StepSeconds;
-		public static float timeScale = 1f;
 	}
 
 	public enum KeyCode { None, Escape, Return, Space }
@@ -21,7 +19,6 @@ namespace UnityEngine
 	{
 		internal static bool escape_;
 		public static bool GetKeyDown(KeyCode key) => key == KeyCode.Escape && escape_;
-		public static bool GetKey(KeyCode key) => GetKeyDown(key);
 	}
 
 	// Kept in the file that Settings.PrefsPath names, written at each change.
@@ -57,9 +54,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) => values_.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0f) => values_.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => values_.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => values_.ContainsKey(key);
-		public static void DeleteKey(string key) { values_.Remove(key); Save(); }
-		public static void DeleteAll() { values_.Clear(); Save(); }
 	}
 
 	public enum SystemLanguage
@@ -75,7 +69,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static SystemLanguage systemLanguage => Settings.Language;
-		public static string loadedLevelName => Player.CurrentScene;
 		public static string persistentDataPath => Path.GetTempPath();
 		public static void LoadLevel(string name) => Player.pendingScene_ = name;
 		public static AsyncOperation LoadLevelAsync(string name) { Player.pendingScene_ = name; return new AsyncOperation(); }
@@ -99,12 +92,7 @@ namespace UnityEngine
 	}
 
 	// A named blank image.
-	public class Texture : Object { public int width, height; }
-	public class Texture2D : Texture
-	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public class Texture2D : Object { }
 
 	public class TextAsset : Object { public string text; }
 
@@ -163,13 +151,10 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogWarning(object message) => Console.WriteLine(message);
 		public static void LogError(object message) { Console.WriteLine(message); Player.Errors.Add(message?.ToString()); }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) => Player.Destroy(o);
 		public static void Destroy(Object o, float delay) => Player.Destroy(o);
-		public static void DestroyImmediate(Object o) => Player.DestroyNow(o);
 		public static Object Instantiate(Object original) => Cloner.Instantiate(original);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
@@ -142,22 +141,15 @@ namespace UnityEngine
 				if (awoken_ && go_.activeInHierarchy) Player.Call(this, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
-		public bool isActiveAndEnabled => enabled_ && go_.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string methodName, float time) => Player.invokes_.Add(new Player.Invocation { target = this, method = methodName, due = Time.time + time });
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Player.invokes_.Add(new Player.Invocation { target = this, method = methodName, due = Time.time + time, repeat = repeatRate });
 		public void CancelInvoke() => Player.invokes_.RemoveAll(i => i.target == (object)this);
 		public void CancelInvoke(string methodName) => Player.invokes_.RemoveAll(i => i.target == (object)this && i.method == methodName);
-		public bool IsInvoking(string methodName) => Player.invokes_.Any(i => i.target == (object)this && i.method == methodName);
 		public Coroutine StartCoroutine(IEnumerator routine) => Player.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine(string methodName) => Player.StartCoroutine(this, (IEnumerator)Player.Invoke(this, methodName, null));
-		public void StopCoroutine(Coroutine routine) => Player.coroutines_.Remove(routine);
-		public void StopCoroutine(IEnumerator routine) => Player.coroutines_.RemoveAll(c => c.routine_ == routine);
-		public void StopAllCoroutines() => Player.coroutines_.RemoveAll(c => c.owner_ == (object)this);
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -174,12 +166,8 @@ namespace UnityEngine
 			set => localPosition = parent_ is null ? value : value - parent_.position;
 		}
 		public Quaternion rotation { get => localRotation; set => localRotation = value; }
-		public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
 		public Transform parent { get => parent_; set => SetParent(value, true); }
 		public Transform root => parent_ is null ? this : parent_.root;
-		public int childCount => children_.Count;
-		public Transform GetChild(int index) => children_[index];
 		public Transform Find(string n) => children_.FirstOrDefault(c => c.name == n);
 		public IEnumerator GetEnumerator() => children_.ToList().GetEnumerator();
 

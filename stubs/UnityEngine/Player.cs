@@ -21,7 +21,7 @@ namespace UnityEngine
 	public static class Player
 	{
 		public const float StepSeconds = 0.02f;
-		internal sealed class Invocation { public MonoBehaviour target; public string method; public float due, repeat; }
+		internal sealed class Invocation { public MonoBehaviour target; public string method; public float due; }
 
 		internal static readonly List<GameObject> roots_ = new List<GameObject>();
 		internal static readonly List<Invocation> invokes_ = new List<Invocation>();
@@ -251,7 +251,7 @@ namespace UnityEngine
 			foreach (var i in invokes_.Where(i => i.due <= Time.time + 1e-4f).OrderBy(i => i.due).ToList())
 			{
 				if (!invokes_.Contains(i)) continue;
-				if (i.repeat > 0) i.due += i.repeat; else invokes_.Remove(i);
+				invokes_.Remove(i);
 				if (!i.target.destroyed_) Call(i.target, i.method, null);
 			}
 			foreach (var c in live().Where(c => c.started_)) Call(c, "FixedUpdate", null);
