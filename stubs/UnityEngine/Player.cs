@@ -295,6 +295,15 @@ namespace UnityEngine
 			return true;
 		}
 
+		// A drag on a scroll view: `scroll NAME ROWS` moves its list by whole rows (positive: down).
+		static void Scroll(string arg)
+		{
+			string[] p = (arg ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			var g = p.Length == 2 ? Find(p[0]) : null;
+			if (g == null) Console.WriteLine("scroll NAME ROWS: no active object named " + (p.Length > 0 ? p[0] : ""));
+			else g.SendMessage("Scroll", float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture));
+		}
+
 		public static void Back()
 		{
 			Input.escape_ = true;
@@ -342,12 +351,13 @@ namespace UnityEngine
 				case "wait": Wait(float.Parse(arg ?? "0", System.Globalization.CultureInfo.InvariantCulture)); break;
 				case "click": if (!Click(arg)) Console.WriteLine("no active object named " + arg); break;
 				case "back": Back(); break;
+				case "scroll": Scroll(arg); break;
 				case "show": Console.Write(Show(arg)); break;
 				case "prefs": Console.Write(Prefs(arg)); break;
 				case "pause": Pause(true); break;
 				case "resume": Pause(false); break;
 				case "quit": return false;
-				default: Console.WriteLine("unknown command: " + p[0] + " (wait S, click NAME, back, show [PREFIX], prefs [KEY], pause, resume, quit)"); break;
+				default: Console.WriteLine("unknown command: " + p[0] + " (wait S, click NAME, back, scroll NAME ROWS, show [PREFIX], prefs [KEY], pause, resume, quit)"); break;
 			}
 			return !Quit;
 		}
