@@ -18,7 +18,7 @@ static class GameScene
 		fade.fadeTween_.tweenTarget = fade.alpha_.gameObject;
 		fade.fadeTween_.eventReceiver = fade.gameObject;
 		fade.fadeTween_.callWhenFinished = "OnFadeInEnd";
-		Scene.Add<PopupControl>();
+		Panel<PopupControl>("popupTween_");
 	}
 
 	public static void Build()
@@ -91,8 +91,8 @@ static class GameScene
 		levelUp.bgSprite_ = Scene.Child<UISprite>(levelUp, "bgSprite_", null, false);
 		levelUp.newUnitSprites_ = new[] { Scene.Child<UISprite>(levelUp, "newUnitSprites_0", null, false), Scene.Child<UISprite>(levelUp, "newUnitSprites_1", null, false) };
 
-		Scene.Add<OptionControl>();
-		Scene.Add<LanguageSelectUIManager>().nationButton_ = new GameObject[12];
+		Panel<OptionControl>("optionTween_");
+		Panel<LanguageSelectUIManager>("popupTween_").nationButton_ = new GameObject[12];
 
 		var opening = Scene.Add<OpeningUIManager>();
 		opening.unitObj_ = Scene.Object("OpeningUIManager.unitObj_", opening);
@@ -109,7 +109,7 @@ static class GameScene
 		}
 		opening.itemBagControl_ = Scene.Add<ItemBagControl>(null, opening, false);
 
-		var equip = Scene.Add<ItemEquipUIManager>();
+		var equip = Panel<ItemEquipUIManager>("itemEquipUITween_");
 		equip.equipItemSprite_ = new UISprite[3];
 		equip.equipItemBuildUpText_ = new UILabel[3];
 		equip.haveItemBuildUpText_ = new UILabel[18];
@@ -122,7 +122,7 @@ static class GameScene
 			equip.haveItemListSprite_[i] = Scene.Child<UISprite>(equip, "haveItemListSprite_" + i, slot);
 		}
 
-		var shop = Scene.Add<ShopUIManager>();
+		var shop = Panel<ShopUIManager>("shopUITween_");
 		shop.unitSprites_ = new UISprite[2];
 		shop.hpBar_ = Sprites(shop, "hpBar_", 16, "heart");
 		shop.hpSlotBar_ = Sprites(shop, "hpSlotBar_", 16, "heart_bg");
@@ -135,12 +135,11 @@ static class GameScene
 		shop.headSpriteNames_ = new string[4];
 		shop.bodySpriteNames_ = new string[4];
 
-		var billing = Scene.Add<BillingUIManager>();
+		var billing = Panel<BillingUIManager>("billingTween_");
 		billing.cashPriceText_ = new UILabel[5];
 		billing.cashSoulText_ = new UILabel[5];
 
-		Scene.Add<AdventureUIManager>();
-		List<AdventureListItemControl>(Scene.Add<AdventureScrollManager>(), 6);
+		List<AdventureListItemControl>(Scene.Add<AdventureScrollManager>(null, Player.PanelOf(Panel<AdventureUIManager>("adventureSelectUITween_"))), 6);
 		var cutIn = Scene.Add<AdventureCutInUIManager>();
 		cutIn.playerUnit_ = Scene.Object("AdventureCutInUIManager.playerUnit_", cutIn);
 		cutIn.unitSprites_ = new[] { Scene.Child<UISprite>(cutIn, "unitSprites_0", cutIn.playerUnit_.transform), Scene.Child<UISprite>(cutIn, "unitSprites_1", cutIn.playerUnit_.transform) };
@@ -152,23 +151,20 @@ static class GameScene
 		cutIn.hitEffect_ = Effect(cutIn, "hitEffect_");
 		cutIn.monsterObj_ = new GameObject[MonsterKinds];
 		for (int i = 0; i < MonsterKinds; i++) cutIn.monsterObj_[i] = Monster(i);
-		Scene.Add<AdventureResultUIManager>();
-		Scene.Add<ItemBuildUpUIManager>().arrowSprite_ = new UISprite[5];
-		Scene.Add<ItemBuildUpResultPopupControl>();
-		Scene.Add<GameOverUIManager>();
-		Scene.Add<EndingUIManager>();
+		Panel<AdventureResultUIManager>("resultTween_");
+		Panel<ItemBuildUpUIManager>("itemBuildUpTween_").arrowSprite_ = new UISprite[5];
+		Panel<ItemBuildUpResultPopupControl>("popupTween_");
+		Panel<GameOverUIManager>("gameOverUITween_");
+		Panel<EndingUIManager>("endingTween_");
 
-		Scene.Add<AchievementUIManager>();
-		Scene.Add<AchievementTitleUIManager>();
-		List<AchievementListItemControl>(Scene.Add<AchievementTitleScrollManager>(), 8);
-		Scene.Add<ItemBookUIManager>();
-		List<ItemBookListItemControl>(Scene.Add<ItemBookScrollManager>(), 6);
-		Scene.Add<MonsterBookUIManager>();
-		List<EnemyBookListItemControl>(Scene.Add<MonsterBookScrollManager>(), 5);
-		List<ItemBookListItemControl>(Scene.Add<EquipBookUIManager>(), 6);
-		List<EnemyBookListItemControl>(Scene.Add<EnemyBookUIManager>(), 5);
-		Scene.Add<RankUIManager>();
-		Scene.Add<ScreenShotUIManager>();
+		Panel<AchievementUIManager>("achievementTween_");
+		List<AchievementListItemControl>(Scene.Add<AchievementTitleScrollManager>(null, Player.PanelOf(Panel<AchievementTitleUIManager>("achievementTitleTween_"))), 8);
+		List<ItemBookListItemControl>(Scene.Add<ItemBookScrollManager>(null, Player.PanelOf(Panel<ItemBookUIManager>("itemBookTween_"))), 6);
+		List<EnemyBookListItemControl>(Scene.Add<MonsterBookScrollManager>(null, Player.PanelOf(Panel<MonsterBookUIManager>("monsterBookTween_"))), 5);
+		List<ItemBookListItemControl>(Panel<EquipBookUIManager>("equipBookTween_"), 6);
+		List<EnemyBookListItemControl>(Panel<EnemyBookUIManager>("enemyBookTween_"), 5);
+		Panel<RankUIManager>("uiTween_");
+		Panel<ScreenShotUIManager>("uiTween_");
 	}
 
 	static readonly Vector3 Park = new Vector3(2000f, 0f, 0f);
@@ -176,6 +172,16 @@ static class GameScene
 	const int MaxObjectFrames = 4;   // the object table's largest FrameCnt
 	const int ObjectKinds = 4;        // object ids 1..4
 	const int MonsterKinds = 12;      // adventure monster indexes 0..11
+
+	// A screen whose tween's object is its panel: its parts go under it, so they take no touch while it is hidden.
+	static T Panel<T>(string tween) where T : Component
+	{
+		var screen = Scene.Add<T>();
+		var panel = Scene.Child<UIPlayTween>(screen, tween);
+		typeof(T).GetField(tween).SetValue(screen, panel);
+		Player.Panel(screen, panel.gameObject);
+		return screen;
+	}
 
 	// A frame-animation effect of its own, parked off screen until played.
 	static SpriteEffectControl Effect(Component owner, string field)

@@ -17,8 +17,8 @@ static class Scene
 		return go;
 	}
 
-	// A part named as the fill would name it (Owner.field_), below the owner or another parent.
-	public static T Child<T>(Component owner, string field, Component parent = null, bool active = true) where T : Component => Add<T>(owner.name + "." + field, parent ?? owner, active);
+	// A part named and placed as the fill would (Owner.field_, below the owner's panel), or below another parent.
+	public static T Child<T>(Component owner, string field, Component parent = null, bool active = true) where T : Component => Add<T>(owner.name + "." + field, parent ?? Player.PanelOf(owner), active);
 
 	public static T Prefab<T>(string name) where T : Component
 	{

@@ -358,7 +358,7 @@ public class ScreenTests
 		Assert.Equal((170, 1), (Game.Int("MyGold"), Game.Int("LevelStatusUpPow")));
 		Tap("ShopUIManager.potionBuyButton_");
 		Game.Click("PopupControl.confirmButton_");
-		Game.Click("PopupControl.confirmButton_");
+		Assert.False(Player.Click("PopupControl.confirmButton_"));
 		Game.Wait(0.6f);
 		Assert.Equal((550, 1), (Game.Int("MySoul"), Game.Int("PotionCnt")));
 		Tap("ShopUIManager.closeButton_");

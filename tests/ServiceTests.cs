@@ -52,6 +52,8 @@ public class ServiceTests
 	static void GameOver(int soul)
 	{
 		Play(("HP", 1), ("MySoul", soul));
+		// The hidden screen takes no touch: no ad, no refill.
+		Assert.False(Player.Click("GameOverUIManager.freeContinueButton_"));
 		for (int i = 0; i < 200 && Game.Show("GameOverUIManager.gameOverUITween_") != "shown"; i++)
 		{
 			Player.Click("EnemyUnitControl");
@@ -75,7 +77,9 @@ public class ServiceTests
 		SignOut();
 		try
 		{
-			Play(("MyScore", 777), ("MySoul", 150), ("CurrentDay", Yesterday));
+			Play(("MyScore", 777), ("MySoul", 150));
+			string today = DateTime.Now.ToString("dd");
+			Assert.Equal(today, PlayerPrefs.GetString("CurrentDay"));
 			OpenRanking();
 			Game.Click("RankUIManager.loginButton_");
 			Game.Wait(0.4f);
@@ -87,15 +91,15 @@ public class ServiceTests
 
 			Share();
 			Assert.Equal(200, Game.Int("MySoul"));
+			Assert.Equal(int.Parse(today), Game.Int("ScreenShotTwitterDay"));
 			Assert.Equal("200 Soul", Game.Show("HeroGameUIManager.soulCntText_"));
 			Share();
-			Assert.Equal(200, Game.Int("MySoul"));
-			// The next day (the server's today) pays again.
+			// A resume on the same day pays nothing.
 			Player.Pause(true);
 			Player.Pause(false);
 			Game.Wait(0.1f);
 			Share();
-			Assert.Equal(250, Game.Int("MySoul"));
+			Assert.Equal(200, Game.Int("MySoul"));
 		}
 		finally { SignOut(); }
 	}
@@ -194,10 +198,8 @@ public class ServiceTests
 	[Fact]
 	public void ResumeShowsNewsIconOnlyWhenServerDayChanged()
 	{
+		// The game asks the time server as it starts.
 		Play(("CurrentDay", Yesterday));
-		Player.Pause(true);
-		Player.Pause(false);
-		Game.Wait(0.1f);
 		Assert.True(Active("HeroGameUIManager.snsNewIcon_"));
 		Assert.Equal(DateTime.Now.ToString("dd"), PlayerPrefs.GetString("CurrentDay"));
 		// Reading the news hides it; a resume on the same day leaves it hidden.

@@ -7,14 +7,15 @@ public class UIPlayTween : MonoBehaviour
 	public int tweenGroup;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
-	bool shown_;
+	internal bool shown_;
+	internal GameObject Target { get { return tweenTarget != null ? tweenTarget : gameObject; } }
 
 	// Forward shows the target (switching it on, as NGUI's enable-then-play does), reverse hides it
 	// without switching it off.
 	public void Play(bool forward)
 	{
 		shown_ = forward;
-		GameObject target = tweenTarget != null ? tweenTarget : gameObject;
+		GameObject target = Target;
 		if (forward && !target.activeSelf) target.SetActive(true);
 		float wait = 0f;
 		foreach (TweenAlpha t in target.GetComponents<TweenAlpha>())

@@ -13,7 +13,7 @@ namespace UnityEngine
 		public static float deltaTime => Player.StepSeconds;
 	}
 
-	public enum KeyCode { None, Escape, Return, Space }
+	public enum KeyCode { None, Escape }
 
 	public static class Input
 	{
@@ -64,13 +64,12 @@ namespace UnityEngine
 		Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
 	}
 
-	public class AsyncOperation { public bool isDone => true; public float progress => 1f; }
+	public class AsyncOperation { }
 
 	public static class Application
 	{
 		public static SystemLanguage systemLanguage => Settings.Language;
 		public static string persistentDataPath => Path.GetTempPath();
-		public static void LoadLevel(string name) => Player.pendingScene_ = name;
 		public static AsyncOperation LoadLevelAsync(string name) { Player.pendingScene_ = name; return new AsyncOperation(); }
 		public static void Quit() { Console.WriteLine("Application.Quit"); Player.Quit = true; }
 	}
@@ -81,14 +80,12 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float pitch = 1f, volume = 1f;
+		public float pitch = 1f;
 		public bool loop;
 		public bool isPlaying { get; private set; }
-		public AudioClip lastOneShot { get; private set; }
 		public void Play() => isPlaying = clip != null;
 		public void Stop() => isPlaying = false;
-		public void PlayOneShot(AudioClip c) => lastOneShot = c;
-		public void PlayOneShot(AudioClip c, float volumeScale) => lastOneShot = c;
+		public void PlayOneShot(AudioClip c) { }   // a blank clip: nothing sounds, nothing stays
 	}
 
 	// A named blank image.
@@ -120,15 +117,13 @@ namespace UnityEngine
 		static readonly HttpClient client_ = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 		public string url { get; }
 		public string text { get; } = "";
-		public string error { get; }
-		public bool isDone => true;
 
 		public WWW(string url)
 		{
 			var u = new Uri(url);
 			this.url = Settings.Server.TrimEnd('/') + u.PathAndQuery;
 			try { text = client_.GetStringAsync(this.url).GetAwaiter().GetResult(); }
-			catch (Exception e) { error = e.Message; Debug.Log("WWW " + this.url + ": " + error); }
+			catch (Exception e) { Debug.Log("WWW " + this.url + ": " + e.Message); }
 		}
 	}
 

@@ -23,7 +23,6 @@ namespace UnityEngine
 		internal static bool IsNull(Object o) => o is null || o.destroyed_;
 
 		public static void Destroy(Object o) => Player.Destroy(o);
-		public static void Destroy(Object o, float delay) => Player.Destroy(o);
 		public static Object Instantiate(Object original) => Cloner.Instantiate(original);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
@@ -33,7 +32,6 @@ namespace UnityEngine
 			t.rotation = rotation;
 			return clone;
 		}
-		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original);
 	}
 
 	public sealed class GameObject : Object
@@ -57,7 +55,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public bool activeSelf => active_;
 		public bool activeInHierarchy => active_ && (transform_.parent_ is null || transform_.parent_.gameObject.activeInHierarchy);
-		public bool active { get => activeSelf; set => SetActive(value); }
 
 		public void SetActive(bool value)
 		{
@@ -79,7 +76,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type type) => components_.FirstOrDefault(c => !c.destroyed_ && type.IsInstanceOfType(c));
-		public Component GetComponent(string type) => components_.FirstOrDefault(c => !c.destroyed_ && c.GetType().Name == type);
 		public T[] GetComponents<T>() => components_.Where(c => !c.destroyed_).OfType<T>().ToArray();
 		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -149,7 +145,6 @@ namespace UnityEngine
 		public void CancelInvoke() => Player.invokes_.RemoveAll(i => i.target == (object)this);
 		public void CancelInvoke(string methodName) => Player.invokes_.RemoveAll(i => i.target == (object)this && i.method == methodName);
 		public Coroutine StartCoroutine(IEnumerator routine) => Player.StartCoroutine(this, routine);
-		public Coroutine StartCoroutine(string methodName) => Player.StartCoroutine(this, (IEnumerator)Player.Invoke(this, methodName, null));
 	}
 
 	public class Transform : Component, IEnumerable

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player: scenes built by registered builders, the scene fill, the life
-// cycle in fixed steps of simulated time, and the typed commands of DESIGN.md.
+// cycle in fixed steps of simulated time, and the typed commands of the README.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,6 +29,7 @@ namespace UnityEngine
 		static readonly List<Object> destroyQueue_ = new List<Object>();
 		static readonly Dictionary<string, Action> scenes_ = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods_ = new Dictionary<(Type, string), MethodInfo[]>();
+		static readonly Dictionary<Component, Transform> panels_ = new Dictionary<Component, Transform>();
 		internal static string pendingScene_;
 		static bool loading_;
 
@@ -51,7 +52,7 @@ namespace UnityEngine
 		{
 			if (!scenes_.TryGetValue(name, out Action build)) throw new ArgumentException("No scene named " + name);
 			foreach (var g in roots_.ToArray()) DestroyNow(g);
-			roots_.Clear(); invokes_.Clear(); coroutines_.Clear(); destroyQueue_.Clear(); pendingScene_ = null;
+			roots_.Clear(); invokes_.Clear(); coroutines_.Clear(); destroyQueue_.Clear(); panels_.Clear(); pendingScene_ = null;
 			CurrentScene = name;
 			loading_ = true;
 			try { build(); Fill(SceneObjects().ToList(), false); }
@@ -66,6 +67,10 @@ namespace UnityEngine
 			go.transform.parent = null;
 			go.prefab_ = true;
 		}
+
+		// A screen's panel, as a scene holds one: the owner's parts go under it, not under the owner.
+		public static void Panel(Component owner, GameObject panel) => panels_[owner] = panel.transform;
+		public static Transform PanelOf(Component owner) => panels_.TryGetValue(owner, out Transform p) ? p : owner.transform;
 
 		// The engine- and NGUI-typed part of the fill, on a prefab's own components.
 		public static void FillPrefab(GameObject go) => Fill(Tree(go).ToList(), true);
@@ -101,7 +106,7 @@ namespace UnityEngine
 			if (!typeof(GameObject).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t))
 				return typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null ? Named((Object)Activator.CreateInstance(t), n) : null;
 			var child = new GameObject(n);
-			child.transform.SetParent(owner.transform, false);
+			child.transform.SetParent(PanelOf(owner), false);
 			if (t == typeof(GameObject)) return child;
 			if (t == typeof(Transform)) return child.transform;
 			return child.AddComponent(t);
@@ -125,6 +130,8 @@ namespace UnityEngine
 			c.awoken_ = true;
 			Call(c, "Awake", null);
 			if (c is Behaviour b && b.enabled && c.gameObject.activeInHierarchy) Call(c, "OnEnable", null);
+			// As Unity does while an object starts, after Awake.
+			Call(c, "OnApplicationPause", false);
 		}
 
 		internal static void ActivationChanged(GameObject g, bool wasActive)
@@ -191,13 +198,6 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e) { Report(c, method, e.InnerException); }
 			return true;
-		}
-
-		internal static object Invoke(Component c, string method, object arg)
-		{
-			MethodInfo m = Find(c.GetType(), method, arg);
-			try { return m?.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-			catch (TargetInvocationException e) { Report(c, method, e.InnerException); return null; }
 		}
 
 		static void Report(Component c, string method, Exception e)
@@ -282,9 +282,11 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) => SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
+		// NGUI takes no touch on a widget that isn't visible: one under a hidden tween target is refused as an inactive one is.
 		public static bool Click(string name)
 		{
-			var g = Find(name);
+			var hidden = SceneObjects().SelectMany(o => o.components_).OfType<UIPlayTween>().Where(t => !t.shown_).Select(t => t.Target).ToList();
+			var g = SceneObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy && !Ancestry(o).Any(hidden.Contains));
 			if (g == null) return false;
 			var listener = g.components_.FirstOrDefault(c => c.GetType().Name == "UIEventListener");
 			if (listener != null) Call(listener, "OnClick", null);
@@ -349,7 +351,7 @@ namespace UnityEngine
 			switch (p[0])
 			{
 				case "wait": Wait(float.Parse(arg ?? "0", System.Globalization.CultureInfo.InvariantCulture)); break;
-				case "click": if (!Click(arg)) Console.WriteLine("no active object named " + arg); break;
+				case "click": if (!Click(arg)) Console.WriteLine("no active, visible object named " + arg); break;
 				case "back": Back(); break;
 				case "scroll": Scroll(arg); break;
 				case "show": Console.Write(Show(arg)); break;
