@@ -28,6 +28,10 @@ public static class NguiExamplesScene
 		Scene.Add<UISlicedSprite>("SlicedSprite").spriteName = "window";
 		Scene.Add<UITiledSprite>("TiledSprite").spriteName = "pattern";
 		Scene.Add<UIInputSaved>("NameInput").value = "Hero";
+
+		var lookAt = Scene.Add<LookAtControl>();
+		lookAt.target_ = Scene.Object("LookAtTarget");
+		lookAt.target_.transform.localPosition = new Vector3(100f, 100f, 0f);
 	}
 
 	static InvBaseItem Item(int id, string name, InvBaseItem.Slot slot, GameObject model)

@@ -238,6 +238,10 @@ public class ServiceTests
 		Assert.Equal("hp_bar (Filled)", Game.Show("FilledSprite"));
 		Assert.Equal("window (Sliced)", Game.Show("SlicedSprite"));
 		Assert.Equal("pattern (Tiled)", Game.Show("TiledSprite"));
+
+		// Forward (+z) turned to the target up and to the right: 90 degrees about y, tilted 45 up.
+		Game.Wait(0.1f);
+		Assert.Equal("rotation (315.0, 90.0, 0.0)", Game.Show("LookAtControl"));
 	}
 
 	// Each language the language screen offers loads all its tables, replacing the last language's rows.

@@ -43,12 +43,19 @@ namespace UnityEngine
 		public float x, y, z, w;
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
-		// Only rotations about z are used by the 2D game: kept as an angle.
+		// As Unity's: z degrees about z, then x about x, then y about y.
 		public static Quaternion Euler(float ex, float ey, float ez)
 		{
-			float h = ez * Mathf.Deg2Rad / 2;
-			return new Quaternion(0, 0, Mathf.Sin(h), Mathf.Cos(h));
+			float hx = ex * Mathf.Deg2Rad / 2, hy = ey * Mathf.Deg2Rad / 2, hz = ez * Mathf.Deg2Rad / 2;
+			float sx = Mathf.Sin(hx), cx = Mathf.Cos(hx), sy = Mathf.Sin(hy), cy = Mathf.Cos(hy), sz = Mathf.Sin(hz), cz = Mathf.Cos(hz);
+			return new Quaternion(cy * sx * cz + sy * cx * sz, sy * cx * cz - cy * sx * sz, cy * cx * sz - sy * sx * cz, cy * cx * cz + sy * sx * sz);
 		}
+		// The angles Euler takes, each in [0, 360).
+		public Vector3 eulerAngles => new Vector3(
+			Degrees((float)Math.Asin(Mathf.Clamp(2 * (w * x - y * z), -1f, 1f))),
+			Degrees(Mathf.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y))),
+			Degrees(Mathf.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
+		static float Degrees(float radians) => ((float)Math.Round(radians * Mathf.Rad2Deg, 3) % 360f + 360f) % 360f;
 	}
 
 	public struct Color

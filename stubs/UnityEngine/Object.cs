@@ -180,10 +180,13 @@ namespace UnityEngine
 		}
 
 		public void LookAt(Transform target) => LookAt(target.position);
+		// Turns the forward (+z) axis to the target, keeping world up: a turn about y, then a tilt about x.
 		public void LookAt(Vector3 target)
 		{
 			Vector3 d = target - position;
-			localRotation = Quaternion.Euler(0, 0, Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg);
+			localRotation = Quaternion.Euler(-Mathf.Atan2(d.y, Mathf.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0);
 		}
+
+		internal override string Describe() => localRotation.x == 0 && localRotation.y == 0 && localRotation.z == 0 ? null : "rotation " + localRotation.eulerAngles;
 	}
 }
