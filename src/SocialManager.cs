@@ -20,12 +20,13 @@ public class SocialManager : MonoBehaviour {
 	// The capture goes to mainManager_.shareTexture_ and to a file the posts attach.
 	void CaptureScreen()
 	{
-		Texture2D texture = new Texture2D();
-		texture.name = "ScreenShot";
+		Texture2D texture = new Texture2D(Screen.width, Screen.height);
+		texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+		texture.Apply();
 		mainManager_.shareTexture_ = texture;
 
 		screenShotFile_ = Path.Combine(Application.persistentDataPath, "ScreenShot.png");
-		File.WriteAllBytes(screenShotFile_, new byte[0]);
+		File.WriteAllBytes(screenShotFile_, texture.EncodeToPNG());
 	}
 
 	public void PostFBMessage(string msg)

@@ -32,6 +32,8 @@ public class ServiceTests
 		return text.ToString();
 	}
 
+	static int Int(byte[] b, int at) => System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(b.AsSpan(at));
+
 	static void SignOut() => SA_Singleton<GooglePlayConnection>.instance.disconnect();
 
 	static void OpenRanking()
@@ -89,7 +91,12 @@ public class ServiceTests
 			Game.Click("RankUIManager.backButton_");
 			Game.Wait(0.4f);
 
-			Share();
+			// The post attaches the screen capture, a PNG of the screen's size in the app's data folder.
+			string shot = Path.Combine(Path.GetDirectoryName(Settings.PrefsPath), "ScreenShot.png");
+			File.Delete(shot);
+			Assert.Contains("[" + shot + "]", Output(Share));
+			byte[] png = File.ReadAllBytes(shot);
+			Assert.Equal(("\u0089PNG", 720, 1280), (System.Text.Encoding.Latin1.GetString(png, 0, 4), Int(png, 16), Int(png, 20)));
 			Assert.Equal(200, Game.Int("MySoul"));
 			Assert.Equal(int.Parse(today), Game.Int("ScreenShotTwitterDay"));
 			Assert.Equal("200 Soul", Game.Show("HeroGameUIManager.soulCntText_"));

@@ -1,7 +1,9 @@
-// Stand-in for Unity: time, input, PlayerPrefs, application, audio, assets, resources, WWW, logging.
+// Stand-in for Unity: time, input, PlayerPrefs, application, screen, audio, textures, assets, resources,
+// WWW, logging.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net.Http;
 
@@ -69,7 +71,8 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static SystemLanguage systemLanguage => Settings.Language;
-		public static string persistentDataPath => Path.GetTempPath();
+		// The app's own data folder: the one that holds the PlayerPrefs file.
+		public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(Settings.PrefsPath));
 		public static AsyncOperation LoadLevelAsync(string name) { Player.pendingScene_ = name; return new AsyncOperation(); }
 		public static void Quit() { Console.WriteLine("Application.Quit"); Player.Quit = true; }
 	}
@@ -88,8 +91,76 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c) { }   // a blank clip: nothing sounds, nothing stays
 	}
 
-	// A named blank image.
-	public class Texture2D : Object { }
+	// The stand-in's screen: a portrait phone's. There is no renderer, so it is blank (opaque black).
+	public static class Screen
+	{
+		public static int width => 720;
+		public static int height => 1280;
+	}
+
+	public struct Rect
+	{
+		public float x, y, width, height;
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+	}
+
+	// An RGBA image of a size (none: a named blank). ReadPixels copies the blank screen; Apply has no
+	// graphics card to upload to; EncodeToPNG writes a real PNG of what it holds.
+	public class Texture2D : Object
+	{
+		readonly int width_, height_;
+		readonly byte[] rgba_ = new byte[0];
+
+		public Texture2D() { }
+		public Texture2D(int width, int height) { width_ = width; height_ = height; rgba_ = new byte[width * height * 4]; }
+
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			for (int y = 0; y < (int)source.height && destY + y < height_; y++)
+				for (int x = 0; x < (int)source.width && destX + x < width_; x++)
+				{
+					int i = ((destY + y) * width_ + destX + x) * 4;
+					rgba_[i] = rgba_[i + 1] = rgba_[i + 2] = 0;
+					rgba_[i + 3] = 255;
+				}
+		}
+
+		public void Apply() { }
+
+		// Rows top first (Unity's row 0 is the bottom), each behind filter byte 0, deflated in a zlib stream.
+		public byte[] EncodeToPNG()
+		{
+			var pixels = new MemoryStream();
+			using (var z = new ZLibStream(pixels, CompressionLevel.Optimal))
+				for (int y = height_ - 1; y >= 0; y--)
+				{
+					z.WriteByte(0);
+					z.Write(rgba_, y * width_ * 4, width_ * 4);
+				}
+			var png = new MemoryStream();
+			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+			Chunk(png, "IHDR", BigEndian(width_).Concat(BigEndian(height_)).Concat(new byte[] { 8, 6, 0, 0, 0 }).ToArray());
+			Chunk(png, "IDAT", pixels.ToArray());
+			Chunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+
+		static void Chunk(Stream png, string type, byte[] data)
+		{
+			byte[] body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+			uint crc = ~0u;
+			foreach (byte b in body)
+			{
+				crc ^= b;
+				for (int k = 0; k < 8; k++) crc = (crc >> 1) ^ ((crc & 1) == 0 ? 0 : 0xEDB88320u);
+			}
+			png.Write(BigEndian(data.Length));
+			png.Write(body);
+			png.Write(BigEndian((int)~crc));
+		}
+
+		static byte[] BigEndian(int v) => new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
+	}
 
 	public class TextAsset : Object { public string text; }
 
