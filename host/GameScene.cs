@@ -27,10 +27,7 @@ static class GameScene
 
 		var main = Scene.Add<HeroGameMainManager>();
 		main.audio_ = main.gameObject.AddComponent<AudioSource>();
-		main.tableLoader_ = main.gameObject.AddComponent<GameTableLoader>();
-		foreach (var t in new[] { typeof(LocalizeTextTable), typeof(HeroLevelTable), typeof(HeroResourceTable), typeof(NPCTable), typeof(AdventureTable),
-			typeof(MaxNpcTable), typeof(QuestTable), typeof(AchievementTable), typeof(ObjectTable), typeof(ItemTable), typeof(StatusTable) })
-			main.gameObject.AddComponent(t);
+		main.tableLoader_ = Tables(main);
 		main.heroBgms_ = new AudioClip[5];     // BGM_MAIN .. BGM_BOSS
 		main.heroSounds_ = new AudioClip[18];  // SOUND_ADVENTURE_END .. SOUND_WING
 
@@ -172,6 +169,15 @@ static class GameScene
 	const int MaxObjectFrames = 4;   // the object table's largest FrameCnt
 	const int ObjectKinds = 4;        // object ids 1..4
 	const int MonsterKinds = 12;      // adventure monster indexes 0..11
+
+	// The table loader and the eleven tables it reads, on the owner's object.
+	public static GameTableLoader Tables(Component owner)
+	{
+		foreach (var t in new[] { typeof(LocalizeTextTable), typeof(HeroLevelTable), typeof(HeroResourceTable), typeof(NPCTable), typeof(AdventureTable),
+			typeof(MaxNpcTable), typeof(QuestTable), typeof(AchievementTable), typeof(ObjectTable), typeof(ItemTable), typeof(StatusTable) })
+			owner.gameObject.AddComponent(t);
+		return owner.gameObject.AddComponent<GameTableLoader>();
+	}
 
 	// A screen whose tween's object is its panel: its parts go under it, so they take no touch while it is hidden.
 	static T Panel<T>(string tween) where T : Component

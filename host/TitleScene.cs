@@ -4,7 +4,8 @@ static class TitleScene
 {
 	public static void Build()
 	{
-		Scene.Add<HeroTitleManager>();
+		var title = Scene.Add<HeroTitleManager>();
+		title.tableLoader_ = GameScene.Tables(title);
 		var ui = Scene.Add<HeroTitleUIMainManager>();
 		ui.newGameText_ = Scene.Child<UILabel>(ui, "newGameText_", Scene.Object("HeroTitleUIMainManager.newGameButton_", ui).transform);
 		ui.newGameText_.text = "New Game";

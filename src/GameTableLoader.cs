@@ -2,6 +2,132 @@ using UnityEngine;
 //テーブルデータ読み込みクラス
 public class GameTableLoader : MonoBehaviour {
 	/// <summary>
+	/// Loads the tables in the language the game uses: the saved "Lanuage", else the system language.
+	/// </summary>
+	public void LoadSavedLanguage()
+	{
+		// A saved value of 0 means follow the system language; 1 to 13 pick a table directly, and
+		// anything else falls back to English.
+		int langId	= PlayerPrefs.GetInt("Lanuage");
+		if(langId == 0)
+		{
+			if(Application.systemLanguage.ToString().CompareTo("Korean") == 0)
+			{
+				LoadTable ("");
+			}
+			else if(Application.systemLanguage.ToString().CompareTo("English") == 0)
+			{
+				LoadTable ("_Eng");
+			}
+			else if(Application.systemLanguage.ToString().CompareTo("French") == 0)
+			{
+				LoadTable ("_Fra");
+			}
+			else if(Application.systemLanguage.ToString().CompareTo("German") == 0)
+			{
+				LoadTable ("_Ger");
+			}
+			else if(Application.systemLanguage.ToString().CompareTo("Italian") == 0)
+			{
+				LoadTable ("_Ita");
+			}
+			else if(Application.systemLanguage.ToString().CompareTo("Spanish") == 0)
+			{
+				LoadTable ("_Esp");
+			}
+			else if(Application.systemLanguage.ToString().CompareTo("Portuguese") == 0)
+			{
+				LoadTable ("_Por");
+			}
+			else if(Application.systemLanguage.ToString().CompareTo("Japanese") == 0)
+			{
+				LoadTable ("_Jpn");
+			}
+// 둘다 AppStore에서는 Chinese Simplified Chinese로 잡히나 Play Store에서는 Chinese로 잡힘.
+            else if(Application.systemLanguage.ToString().CompareTo("Chinese") == 0)
+            {
+				LoadTable ("_Chn");
+            }
+            else if(Application.systemLanguage.ToString().CompareTo("ChineseSimplified") == 0)
+            {
+				LoadTable ("_Chn");
+            }
+			else if(Application.systemLanguage.ToString().CompareTo("ChineseTraditional") == 0)
+			{
+				LoadTable ("_Tpe");
+			}
+			else if(Application.systemLanguage.ToString().CompareTo("Russian") == 0)
+			{
+				LoadTable ("_Rus");
+			}
+			else if(Application.systemLanguage.ToString().CompareTo("Indonesian") == 0)
+			{
+				LoadTable ("_Ina");
+			}
+			else
+			{
+				LoadTable ("_Eng");
+			}
+		}
+		else if(langId == 1)
+		{
+			LoadTable ("");
+		}
+		else if(langId == 2)
+		{
+			LoadTable ("_Eng");
+		}
+		else if(langId == 3)
+		{
+			LoadTable ("_Fra");
+		}
+		else if(langId == 4)
+		{
+			LoadTable ("_Ger");
+		}
+		else if(langId == 5)
+		{
+			LoadTable ("_Ita");
+		}
+		else if(langId == 6)
+		{
+			LoadTable ("_Esp");
+		}
+		else if(langId == 7)
+		{
+			LoadTable ("_Por");
+		}
+		else if(langId == 8)
+		{
+			LoadTable ("_Jpn");
+		}
+        else if(langId == 9)
+        {
+			LoadTable ("_Chn");
+        }
+        else if(langId == 10)
+		{
+			LoadTable ("_Tpe");
+		}
+		else if(langId == 11)
+		{
+			LoadTable ("_Rus");
+		}
+		else if(langId == 12)
+		{
+			LoadTable ("_Ina");
+		}
+		else if(langId == 13)
+		{
+			LoadTable ("_Tha");
+		}
+        else
+        {
+			LoadTable ("_Eng");
+        }
+	}
+
+	/// <summary>
 	/// Rebuilds every global lookup from its table component on this GameObject, in a fixed order.
 	/// Each lookup is cleared before refilling, so calling this again (for a language switch)
 	/// replaces the old rows rather than merging them. The text, NPC, adventure, quest, achievement

@@ -1,13 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// Title scene: turns the saved mute flag into a volume, starts the social SDKs, and loads the game
-/// scene on demand.
+/// Title scene: loads the text tables, turns the saved mute flag into a volume, starts the social
+/// SDKs, and loads the game scene on demand.
 /// </summary>
 public class HeroTitleManager : MonoBehaviour
 {
+	public GameTableLoader tableLoader_;
+
 	void Start () 
 	{
+        tableLoader_.LoadSavedLanguage();
+
         // OffSound 0 (also when unset) means sound on at full volume, and any other value means
         // muted.
         if (PlayerPrefs.GetInt("OffSound") == 0)

@@ -87,16 +87,17 @@ public class FieldTests
 		Game.Wait(1.1f);
 		Assert.Equal("SceneHeroTitle", Player.CurrentScene);
 		Assert.Equal("shown", Game.Show("PopupControl.popupTween_"));
+		Assert.Equal("New Game", Game.Show("PopupControl.titleText_"));
 		Game.Click("PopupControl.confirmButton_");
 		Assert.Equal(0, Game.Int("CompleteGame"));
 		Game.Wait(1.1f);
 		Assert.Equal("SceneHeroGame", Player.CurrentScene);
 		Assert.Equal("shown", Game.Show("OpeningUIManager.opnningTween_"));
 
-		// Back asks to quit; confirming quits.
-		Title();
+		// Back asks to quit, in the saved language; confirming quits.
+		Title(("Lanuage", 3));
 		Player.Back();
-		Assert.Equal("shown", Game.Show("PopupControl.popupTween_"));
+		Assert.Equal("Quitter le jeu|Voulez-vous quitter le jeu ?|OK|Annuler", string.Join("|", new[] { "titleText_", "msgText_", "confirmButtonText_", "cancelButtonText_" }.Select(l => Game.Show("PopupControl." + l))));
 		Game.Click("PopupControl.confirmButton_");
 		Assert.True(Player.Quit);
 	}
