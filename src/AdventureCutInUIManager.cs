@@ -524,6 +524,15 @@ public class AdventureCutInUIManager : MonoBehaviour {
 			if (selectedAdventureId_ == 12) {
 				//@ 다 깼으므로 게임 클리어~
 				PlayerPrefs.SetInt("GameClear", 1);
+
+				// The clear-time record keeps the shortest play time, with the hero who set it.
+				int clearTime = adventureUIManager_.unitManager_.mainManager_.playTime_;
+				int bestClearTime = PlayerPrefs.GetInt("BestClearTime");
+				if (bestClearTime == 0 || clearTime < bestClearTime) {
+					PlayerPrefs.SetInt("BestClearTime", clearTime);
+					PlayerPrefs.SetString("HighClearHeadImage", HeroGlobal.Instance.myHeroInfo_g.headImageName_ + "_Head_Stand1");
+					PlayerPrefs.SetString("HighClearBodyImage", HeroGlobal.Instance.myHeroInfo_g.bodyImageName_ + "_Body_Stand1");
+				}
 			}
 			else if(selectedAdventureId_ == maxAdventure){
 				maxAdventure++;

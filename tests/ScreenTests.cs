@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -65,6 +66,68 @@ public class ScreenTests
 		Assert.Equal("20", S("AdventureListItemControl0.enterPriceText_"));
 		Game.Click("00");
 		Assert.Equal("480 Gold", S("HeroGameUIManager.goldText_"));
+	}
+
+	// A level-99 hero at full power (the castle's win roll always wins) with all twelve adventures open, in the field.
+	static void Castle(params (string, object)[] prefs)
+	{
+		Play(new (string, object)[] { ("MaxAdventure", 12), ("BattlePower", 3282510), ("LevelStatusUpPow", 10), ("HP", 10), ("HeadImageName", "1"), ("BodyImageName", "1") }.Concat(prefs).ToArray());
+		Begin();
+	}
+
+	// The Demon King's Castle, the sixth row once the list is scrolled (it stays scrolled), fought to its result.
+	static void ClearCastle()
+	{
+		Tap("HeroGameUIManager.adventureButton_");
+		if (S("AdventureListItemControl5.adventureNameText_") != "Demon King's Castle") Player.Execute("scroll AdventureScrollManager.listPanel_ 6");
+		Game.Click("05");
+		for (int t = 0; t < 40 && Game.Int("GameClear") == 0; t++) Game.Wait(1f);
+		Game.Wait(3f);
+		Assert.Equal("shown", S("AdventureResultUIManager.resultTween_"));
+	}
+
+	[Fact]
+	public void Castle_ClearRecordsItsPlayTimeForTheGuideBook_ASlowerClearKeepsTheRecord()
+	{
+		Castle();
+		ClearCastle();
+		int best = Game.Int("BestClearTime");
+		Assert.InRange(best, 1, 59);
+		Tap("AdventureResultUIManager.confirmButton_");
+		Tap("EndingUIManager.closeButton_");
+		Tap("HeroGameUIManager.guideBookButton_");
+		Assert.Equal($"0 : 00 : {best:00}", S("AchievementUIManager.clearTimeText_"));
+		Assert.Equal("1_Head_Stand1", S("AchievementUIManager.clearTimeHeadSprite_"));
+		Assert.Equal("1_Body_Stand1", S("AchievementUIManager.clearTimeBodySprite_"));
+		Tap("AchievementUIManager.closeButton_");
+
+		Game.Wait(30f);
+		ClearCastle();
+		Assert.Equal(best, Game.Int("BestClearTime"));
+	}
+
+	[Fact]
+	public void Castle_DropsItsOwnItem_OnceOwnedGivesAStackableFromAnotherStage()
+	{
+		ItemInfo item = null;
+		Func<ItemInfo> clear = () =>
+		{
+			ClearCastle();
+			return HeroGlobal.Instance.itemTable_g.Values.Single(i => "[" + i.name_ + "]" == S("AdventureResultUIManager.itemNameText_"));
+		};
+		// Not owned: the Dragon Heart when its roll succeeds, else a stackable item from another stage.
+		for (int i = 0; i < 8 && item?.id_ != 13; i++)
+		{
+			Castle(("GenerationCnt", 5));
+			Game.Wait(0.5f * i);
+			item = clear();
+			Assert.True(item.id_ == 13 || item.bBuildUp_ && item.getAdventureId_ != 12);
+		}
+		Assert.Equal(13, item.id_);
+
+		Castle(("GenerationCnt", 5), ("Item13", 1));
+		item = clear();
+		Assert.True(item.bBuildUp_ && item.getAdventureId_ != 12);
 	}
 
 	[Fact]
