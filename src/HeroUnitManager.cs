@@ -153,7 +153,9 @@ public class HeroUnitManager : MonoBehaviour {
 	}
 	
 	void LoadGameInfo(){
-		// Owned items are read first, since the labels ReloadTable refreshes look them up.
+		// Owned items are read first, since the labels ReloadTable refreshes look them up; the
+		// soul-skill levels come before them, so an HP item does not cut HP to a cap without them.
+		statusManager_.LoadStatusUp();
 		statusManager_.itemManager_.LoadItemList();
 		mainManager_.ReloadTable();
 		statusManager_.InitStatus();

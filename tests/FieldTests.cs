@@ -74,13 +74,17 @@ public class FieldTests
 		Assert.Equal("SceneHeroTitle", Player.CurrentScene);
 
 		// A completed game: the sprites swap, Continue loads the game, New Game asks first.
-		Title(("FirstStart", 1), ("CompleteGame", 1));
+		// The saved 6 hearts (1 + Heart Pendant 2 + HP soul skill 3) all come back.
+		Title(("FirstStart", 1), ("CompleteGame", 1), ("BattlePower", 300), ("HP", 6), ("LevelStatusUpHP", 3), ("Item1", 1), ("EquipItem1", 1));
 		Assert.Equal("title_bt2", Game.Show(T + "newGameButtonImage_"));
 		Assert.Equal("title_bt", Game.Show(T + "continueButtonImage_"));
 		Game.Click(T + "continueButton_");
 		Game.Wait(1.1f);
 		Assert.Equal("SceneHeroGame", Player.CurrentScene);
 		Assert.Equal("hidden", Game.Show("OpeningUIManager.opnningTween_"));
+		Assert.Equal(6, Hero.hp_);
+		Assert.Equal(6, Game.Int("HP"));
+		Assert.Equal(6, Hearts);
 
 		Title(("FirstStart", 1), ("CompleteGame", 1));
 		Game.Click(T + "newGameButton_");
