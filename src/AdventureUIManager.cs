@@ -94,11 +94,12 @@ public class AdventureUIManager : MonoBehaviour
             return;
         }
 
+        // Refreshes this screen before the billing screen opens over it; SetEnableUI clears the
+        // button guard, so the guard is set after it.
+        SetEnableUI();
         bDisableButton_ = true;
         Invoke("EnableButton", 0.3f);
 
-        // Refreshes this screen before the billing screen opens over it.
-        SetEnableUI();
         uiMainManager_.billingUIManager_.SetEnableUI(this.gameObject);
     }
 

@@ -180,20 +180,23 @@ public class HeroGameMainManager : MonoBehaviour {
 		WWW www		= new WWW("http://203.0.113.10/warrior/GetNowTime.php");
 		yield return www;
 		string		strData = www.text;
-		// Two-character fields are read at fixed offsets 8, 11, 14 and 17; a shorter response
-		// makes Substring throw.
-		string strParse	= strData.Substring(8, 2);
+		// Two-character fields are read at fixed offsets 8, 11, 14 and 17. A failed or short
+		// answer stores nothing, so the saved time stands and the checks below still run.
+		if(string.IsNullOrEmpty(www.error) && strData.Length >= 19)
+		{
+			string strParse	= strData.Substring(8, 2);
 		
-		PlayerPrefs.SetString("CurrentDay", strParse);
+			PlayerPrefs.SetString("CurrentDay", strParse);
 		
-		strParse		= strData.Substring(11, 2);
-		PlayerPrefs.SetString("CurrentHour", strParse);
+			strParse		= strData.Substring(11, 2);
+			PlayerPrefs.SetString("CurrentHour", strParse);
 		
-		strParse		= strData.Substring(14, 2);
-		PlayerPrefs.SetString("CurrentMin", strParse);
+			strParse		= strData.Substring(14, 2);
+			PlayerPrefs.SetString("CurrentMin", strParse);
 		
-		strParse		= strData.Substring(17, 2);
-		PlayerPrefs.SetString("CurrentSeconds", strParse);
+			strParse		= strData.Substring(17, 2);
+			PlayerPrefs.SetString("CurrentSeconds", strParse);
+		}
 
 		// New values are read back from what was just stored, so the comparison uses the same
 		// parsing as the saved values.
@@ -242,18 +245,21 @@ public class HeroGameMainManager : MonoBehaviour {
 		WWW www		= new WWW("http://203.0.113.10/warrior/GetNowTime.php");
 		yield return www;
 		string		strData = www.text;
-		string strParse	= strData.Substring(8, 2);
+		if(string.IsNullOrEmpty(www.error) && strData.Length >= 19)
+		{
+			string strParse	= strData.Substring(8, 2);
 
-		PlayerPrefs.SetString("CurrentDay", strParse);
+			PlayerPrefs.SetString("CurrentDay", strParse);
 		
-		strParse		= strData.Substring(11, 2);
-		PlayerPrefs.SetString("CurrentHour", strParse);
+			strParse		= strData.Substring(11, 2);
+			PlayerPrefs.SetString("CurrentHour", strParse);
 		
-		strParse		= strData.Substring(14, 2);
-		PlayerPrefs.SetString("CurrentMin", strParse);
+			strParse		= strData.Substring(14, 2);
+			PlayerPrefs.SetString("CurrentMin", strParse);
 		
-		strParse		= strData.Substring(17, 2);
-		PlayerPrefs.SetString("CurrentSeconds", strParse);
+			strParse		= strData.Substring(17, 2);
+			PlayerPrefs.SetString("CurrentSeconds", strParse);
+		}
 	}
 
 	void OnApplicationPause(bool pauseStatus)

@@ -109,7 +109,9 @@ public class HeroGameUIMainManager : MonoBehaviour {
 		bShowAchievementMsg_	= false;
 		achievementPopupTween_.Play (false);
 		if (achievementMsgList_.Count > 0) {
-			// A 0.5-second gap lets the hide tween play before the next message.
+			// A 0.5-second gap lets the hide tween play before the next message; the flag stays
+			// set through it, so a message that arrives meanwhile waits in the list.
+			bShowAchievementMsg_	= true;
 			Invoke("ShowAchievementMsg", 0.5f);
 		}
 	}

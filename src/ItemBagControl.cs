@@ -33,20 +33,21 @@ public class ItemBagControl : MonoBehaviour {
 	void FixedUpdate () {
 		if(bMoveState_)
         {
-            // Lerp clamps t to 1, so the bag stops exactly on the target; a moveSpeed of 1 takes
-            // one second.
+            // A moveSpeed of 1 takes one second. At t = 1 Lerp's a + (b - a) can miss a fractional
+            // target by a rounding step, so the target itself is taken there.
             moveLerpTime_ += Time.deltaTime*moveSpeed_;
             
             float x = Mathf.Lerp(moveStartPosition_.x,moveEndPosition_.x,moveLerpTime_);
             float y = Mathf.Lerp(moveStartPosition_.y,moveEndPosition_.y,moveLerpTime_);
+            if(moveLerpTime_ >= 1.0f) { x = moveEndPosition_.x; y = moveEndPosition_.y; }
             
             movePosition_.x=x;
             movePosition_.y=y;
             
             myTransform_.localPosition = movePosition_;
             
-            // Exact float compare works because Lerp returns the end value once t reaches 1; only
-            // y is checked.
+            // Exact float compare works because the target is taken once t reaches 1; only y is
+            // checked.
             if(myTransform_.localPosition.y == moveEndPosition_.y)
             {
                 bMoveState_ = false;

@@ -43,8 +43,8 @@ public class ItemManager : MonoBehaviour {
 		
 		itemBuildUpRateUp_ = 0;
 		itemDropRateUp_ = 0;
-		// The max-HP slots are reset here but not in EquipItem, so unequipping item 1 or 13 leaves
-		// its HP bonus until the next LoadItemList.
+		// The max-HP slots are reset here but not in EquipItem; the unequip buttons zero the
+		// removed item's slot themselves before calling EquipItem.
 		itemMaxHpUp_[0] = 0;
 		itemMaxHpUp_[1] = 0;
 		itemThunderRate_ = 0;

@@ -164,10 +164,11 @@ public class PlayerUnitControl : MonoBehaviour {
         else if (unitState_ != STATE_NOTHING) {
             // 현재 상태가 특정 상태라면 이동한다
             moveLerpTime_ += Time.deltaTime * moveSpeed_;
-            // Mathf.Lerp clamps t to 1, so the position lands exactly on the end point and the
-            // equality test below can succeed.
+            // At t = 1 Lerp's a + (b - a) can miss a fractional end point by a rounding step, so
+            // the end point itself is taken there and the equality test below can succeed.
             float lerpX = Mathf.Lerp(moveStartPosition_.x, moveEndPosition_.x, moveLerpTime_);
             float lerpY = Mathf.Lerp(moveStartPosition_.y, moveEndPosition_.y, moveLerpTime_);
+            if (moveLerpTime_ >= 1f) { lerpX = moveEndPosition_.x; lerpY = moveEndPosition_.y; }
             movePosition_.x = lerpX;
             movePosition_.y = lerpY;
             myTransform_.localPosition = movePosition_;

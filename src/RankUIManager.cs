@@ -101,7 +101,7 @@ public class RankUIManager : MonoBehaviour
 		
 		if(GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED)
 		{
-			SA_Singleton<GooglePlayManager>.instance.ShowLeaderBoardById("YOUR_LEADERBOARD_ID");
+			SA_Singleton<GooglePlayManager>.instance.ShowLeaderBoardById("leaderboard_score");
 		}
 		else
 		{

@@ -34,9 +34,8 @@ public class SpriteEffectControl : MonoBehaviour {
         bStart_ = true;
         bLoop_ = bLoop;
 
-        // A new timer component is added on each call, so repeated use leaves extra timers on the
-        // object.
-        frameTimer_ = gameObject.AddComponent<SimpleTimer>();
+        // The timer is added on first use and restarted on each later one.
+        if (frameTimer_ == null) frameTimer_ = gameObject.AddComponent<SimpleTimer>();
         imageName_ = imageName;
         maxFrameCnt_ = maxFrameCnt;
         frameInterval_ = frameInterval;

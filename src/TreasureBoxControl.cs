@@ -88,6 +88,11 @@ public class TreasureBoxControl : MonoBehaviour {
 			options.resultCallback = result => { AdsBoxEnd(result.ToString());};
 			Advertisement.Show(null, options);
 		}
+		else
+		{
+			// No ad to play: the box goes away without a reward.
+			DismissUI();
+		}
 	}
 
 	void AdsBoxEnd(string result)

@@ -194,6 +194,23 @@ public class FieldTests
 	}
 
 	[Fact]
+	public void FieldFightReachesAnEnemyTappedMidStep()
+	{
+		// The Holy Sword: no field fight lost. After a first fight the hero stands off the centre.
+		Play(("HP", 3), ("Item8", 1), ("EquipItem1", 8));
+		Fight();
+		var hero = Game.Get<PlayerUnitControl>().transform;
+		Func<EnemyUnitControl> first = () => Player.Find("EnemyUnitControl")?.GetComponent<EnemyUnitControl>();
+		// A walking enemy stands between whole units, where a + (b - a) can miss b by a rounding step.
+		Func<float, float, bool> misses = (a, b) => a + (b - a) != b;
+		Assert.True(WaitFor(() => first()?.bActivated_ == true && (misses(hero.localPosition.x, first().transform.localPosition.x)
+			|| misses(hero.localPosition.y, first().transform.localPosition.y)), 60f));
+		int kills = Kills;
+		Game.Click("EnemyUnitControl");
+		Assert.True(WaitFor(() => Kills > kills, 3f), "the hero never reached the enemy");
+	}
+
+	[Fact]
 	public void LevelUpRaisesLabelRefillsHpUnlocksAdventure()
 	{
 		// Heart Pendant (max HP 3) and the Holy Sword (no field fight lost); 5 exp short of level 2.

@@ -216,6 +216,13 @@ public class ServiceTests
 		Player.Pause(false);
 		Game.Wait(0.1f);
 		Assert.False(Active("HeroGameUIManager.snsNewIcon_"));
+		// With the server out of reach the saved day stands, and play time still restarts.
+		Settings.Server = "http://127.0.0.1:9";
+		Game.Get<HeroGameMainManager>().playTime_ = 50;
+		Player.Pause(true);
+		Player.Pause(false);
+		Game.Wait(0.1f);
+		Assert.Equal((0, DateTime.Now.ToString("dd")), (Game.Get<HeroGameMainManager>().playTime_, PlayerPrefs.GetString("CurrentDay")));
 		Assert.Empty(Player.Errors);
 	}
 
@@ -292,7 +299,8 @@ public class ServiceTests
 			Assert.Equal(1, Game.Int("GooglePlayLogin"));
 			Assert.Equal("Sign out", Game.Show("RankUIManager.loginButtonText_"));
 			Game.Wait(0.4f);
-			Assert.Contains("leaderboard YOUR_LEADERBOARD_ID", Output(() => Game.Click("RankUIManager.scoreRankButton_")));
+			// The board shown is the one the scores go to.
+			Assert.Contains("leaderboard leaderboard_score: ", Output(() => Game.Click("RankUIManager.scoreRankButton_")));
 			Assert.Equal("hidden", Game.Show("PopupControl.popupTween_"));
 			Game.Wait(0.4f);
 

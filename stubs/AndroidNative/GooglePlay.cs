@@ -1,6 +1,5 @@
 // Stands in for the Android Native plugin's Google Play sign-in and leaderboards: local state only.
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 public enum GPConnectionState { STATE_DISCONNECTED, STATE_CONNECTED }
@@ -36,6 +35,6 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
 	public void ShowLeaderBoardById(string leaderboardId)
 	{
-		Debug.Log("GooglePlay: leaderboard " + leaderboardId + ": " + string.Join(", ", scores_.Select(s => s.Key + " " + s.Value)));
+		Debug.Log("GooglePlay: leaderboard " + leaderboardId + ": " + (scores_.TryGetValue(leaderboardId, out long best) ? "best " + best : "no scores"));
 	}
 }

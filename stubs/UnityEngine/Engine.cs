@@ -188,13 +188,14 @@ namespace UnityEngine
 		static readonly HttpClient client_ = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 		public string url { get; }
 		public string text { get; } = "";
+		public string error { get; }
 
 		public WWW(string url)
 		{
 			var u = new Uri(url);
 			this.url = Settings.Server.TrimEnd('/') + u.PathAndQuery;
 			try { text = client_.GetStringAsync(this.url).GetAwaiter().GetResult(); }
-			catch (Exception e) { Debug.Log("WWW " + this.url + ": " + e.Message); }
+			catch (Exception e) { error = e.Message; Debug.Log("WWW " + this.url + ": " + error); }
 		}
 	}
 
