@@ -37,8 +37,8 @@ public class AchievementListItemControl : MonoBehaviour {
 		pReceiver_	= pReceiver;
 		slotEnable_	= slotEnable;
 		mainText_.text	= mainText;
-		// The button label is always set from local text 1807, whatever text is passed in.
-		buttonText_.text	= HeroGlobal.Instance.GetLocalText(1807);
+		// The button label is always set from TEXT_APPLY, whatever text is passed in.
+		buttonText_.text	= HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_APPLY);
 		achievementId_	= achievementId;
 		
 		// slotEnable_ is set before this call because EnableSelected reads it.

@@ -343,7 +343,7 @@ public class AchievementManager : MonoBehaviour {
 			if (HeroGlobal.Instance.achievementTable_g.ContainsKey(titleId)) {
 				AchievementInfo info = HeroGlobal.Instance.achievementTable_g[titleId];
 				HeroGlobal.Instance.ClearString();
-				title = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} {1}", info.name_, HeroGlobal.Instance.GetLocalText(1809)).ToString();
+				title = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} {1}", info.name_, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ACHIEVEMENT_COMPLETE)).ToString();
 			}
 			uiMainManager_.ShowComplteAchievementTitle(title);
 		}

@@ -358,7 +358,7 @@ public class AdventureCutInUIManager : MonoBehaviour {
 			// 50 the check wins when Random.Range(0, 1001) returns 0..505.
 			int successRate = (int)(adventure.successRate_ * 10);
 
-			adventureUIManager_.unitManager_.mainManager_.PlaySound(6);
+			adventureUIManager_.unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_ADVENTURE_HIT);
 			int addTemp = adventureUIManager_.unitManager_.statusManager_.GetAdventureWinRate();
 			successRate += addTemp;
 			// Random.Range with ints excludes the upper bound, so the roll is 0..1000 inclusive; a
@@ -455,7 +455,7 @@ public class AdventureCutInUIManager : MonoBehaviour {
 	}
 
 	void ShowGameOverPopup() {
-		popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(500), HeroGlobal.Instance.GetLocalText(501), gameObject, true, HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11),
+		popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GAME_OVER), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GAME_OVER_CONFIRM), gameObject, true, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL),
 			"OnGameOverConfirm", "OnCancelButton");
 	}
 
@@ -784,7 +784,7 @@ public class AdventureCutInUIManager : MonoBehaviour {
 			adventureUIManager_.unitManager_.mainManager_.achievementManager_.SetType2();
 			adventureUIManager_.unitManager_.mainManager_.achievementManager_.SetType3(adventureTemp.id_);
 			adventureUIManager_.unitManager_.mainManager_.StopBgm();
-			adventureUIManager_.unitManager_.mainManager_.PlaySound(0);
+			adventureUIManager_.unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_ADVENTURE_END);
 			// The result screen opens 2 s later so the hero has time to walk off to
 			// playerEndPosition_.
 			Invoke("SetResultUI", 2.0f);

@@ -76,16 +76,16 @@ public class AdventureResultUIManager : MonoBehaviour
         bShow_ = true;
         bTreasureBox_ = bTreasureBox;
 
-        titleText_.text = HeroGlobal.Instance.GetLocalText(1230);
-        shareNoticeText_.text = HeroGlobal.Instance.GetLocalText(2720);
-        confirmButtonText_.text = HeroGlobal.Instance.GetLocalText(10);
+        titleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ADVENTURE_RESULT_TITLE);
+        shareNoticeText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SHARE_THIS_GAME);
+        confirmButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM);
 
         // getValue is an item id when bGetItem is true and a gold amount otherwise.
         if (bGetItem)
         {
             bGetItem_ = true;
 
-            subTitleText_.text = HeroGlobal.Instance.GetLocalText(1231);
+            subTitleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ADVENTURE_GET_ITEM);
             itemBoxObj_.SetActive(true);
             goldBoxObj_.SetActive(false);
 
@@ -114,7 +114,7 @@ public class AdventureResultUIManager : MonoBehaviour
         {
             bGetItem_ = false;
 
-            subTitleText_.text = HeroGlobal.Instance.GetLocalText(1232);
+            subTitleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ADVENTURE_GET_GOLD);
             HeroGlobal.Instance.ClearString();
             goldText_.text = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} Gold", getValue).ToString();
             int mygold = PlayerPrefs.GetInt("MyGold");
@@ -165,7 +165,7 @@ public class AdventureResultUIManager : MonoBehaviour
         // Treasure box results leave the current music playing.
         if (!bTreasureBox_)
         {
-            unitManager_.mainManager_.PlayBgm(0);
+            unitManager_.mainManager_.PlayBgm(HeroGameMainManager.BGM_MAIN);
         }
 
         resultTween_.Play(false);
@@ -203,7 +203,7 @@ public class AdventureResultUIManager : MonoBehaviour
         Invoke("EnableButton", 0.3f);
 
         HeroGlobal.Instance.ClearString();
-        string feedMsg = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} {1}\n{2}\n https://play.google.com/store/apps/details?id=com.Elrorel.HeroWakeUp", itemNameText_.text, HeroGlobal.Instance.GetLocalText(2711), HeroGlobal.Instance.GetLocalText(2710)).ToString();
+        string feedMsg = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} {1}\n{2}\n https://play.google.com/store/apps/details?id=com.Elrorel.HeroWakeUp", itemNameText_.text, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SHARE_GET_ITEM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SNS_MENT_1)).ToString();
         socialManager_.PostFBMessage(feedMsg);
     }
 
@@ -223,7 +223,7 @@ public class AdventureResultUIManager : MonoBehaviour
         Invoke("EnableButton", 0.3f);
 
         HeroGlobal.Instance.ClearString();
-        string feedMsg = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} {1}\n{2}\n https://play.google.com/store/apps/details?id=com.Elrorel.HeroWakeUp", itemNameText_.text, HeroGlobal.Instance.GetLocalText(2711), HeroGlobal.Instance.GetLocalText(2710)).ToString();
+        string feedMsg = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} {1}\n{2}\n https://play.google.com/store/apps/details?id=com.Elrorel.HeroWakeUp", itemNameText_.text, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SHARE_GET_ITEM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SNS_MENT_1)).ToString();
         socialManager_.PostTwitterImageDirect(feedMsg);
     }
 
@@ -243,7 +243,7 @@ public class AdventureResultUIManager : MonoBehaviour
         Invoke("EnableButton", 0.3f);
 
         HeroGlobal.Instance.ClearString();
-        string feedMsg = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} {1}\n{2}", itemNameText_.text, HeroGlobal.Instance.GetLocalText(2711), HeroGlobal.Instance.GetLocalText(2710)).ToString();
+        string feedMsg = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} {1}\n{2}", itemNameText_.text, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SHARE_GET_ITEM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SNS_MENT_1)).ToString();
         socialManager_.PostInstagramDirect(feedMsg);
     }
 

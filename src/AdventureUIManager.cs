@@ -65,8 +65,8 @@ public class AdventureUIManager : MonoBehaviour
         bDisableButton_ = false;
         adventureSelectUITween_.Play(true);
 
-        titleText_.text = HeroGlobal.Instance.GetLocalText(1004);
-        closeButtonText_.text = HeroGlobal.Instance.GetLocalText(13);
+        titleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ADVENTURE);
+        closeButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_EXIT);
 
         HeroGlobal.Instance.ClearString();
         myGoldText_.text = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} Gold", PlayerPrefs.GetInt("MyGold").ToString("N0")).ToString();
@@ -134,11 +134,11 @@ public class AdventureUIManager : MonoBehaviour
         // Boss adventures 4, 9 and 12 use BGM 4.
         if(gameInfo.id_ == 4 || gameInfo.id_ == 9 || gameInfo.id_ == 12)
         {
-            unitManager_.mainManager_.PlayBgm(4);
+            unitManager_.mainManager_.PlayBgm(HeroGameMainManager.BGM_BOSS);
         }
         else
         {
-            unitManager_.mainManager_.PlayBgm(1);
+            unitManager_.mainManager_.PlayBgm(HeroGameMainManager.BGM_ADVENTURE);
         }
 
         int maxAdventure = PlayerPrefs.GetInt("MaxAdventure");        
@@ -189,11 +189,11 @@ public class AdventureUIManager : MonoBehaviour
 
         if (gameInfo.id_ == 4 || gameInfo.id_ == 9 || gameInfo.id_ == 12)
         {
-            unitManager_.mainManager_.PlayBgm(4);
+            unitManager_.mainManager_.PlayBgm(HeroGameMainManager.BGM_BOSS);
         }
         else
         {
-            unitManager_.mainManager_.PlayBgm(1);
+            unitManager_.mainManager_.PlayBgm(HeroGameMainManager.BGM_ADVENTURE);
         }
 
 
@@ -231,7 +231,7 @@ public class AdventureUIManager : MonoBehaviour
         // Lobby music resumes only while the hero is alive.
         if (HeroGlobal.Instance.myHeroInfo_g.hp_ > 0)
         {
-            unitManager_.mainManager_.PlayBgm(0);
+            unitManager_.mainManager_.PlayBgm(HeroGameMainManager.BGM_MAIN);
         }
     }
 

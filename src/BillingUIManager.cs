@@ -60,10 +60,10 @@ public class BillingUIManager : MonoBehaviour {
 		bShowSuccessPopup_ = false;
 		bShowFailPopup_ = false;
 
-		titleText_.text = HeroGlobal.Instance.GetLocalText(2600);
+		titleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CASH_BILLING_TITLE);
 		for (int i = 0; i < 5; i++) {
-			cashPriceText_[i].text = HeroGlobal.Instance.GetLocalText(2601 + i);
-			cashSoulText_[i].text = HeroGlobal.Instance.GetLocalText(2606 + i);
+			cashPriceText_[i].text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CASH_BILLING_PRICE_1 + i);
+			cashSoulText_[i].text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CASH_BILLING_SOUL_1 + i);
 		}
 	}
 
@@ -169,8 +169,8 @@ public class BillingUIManager : MonoBehaviour {
 	}
 
 	private void ShowSuccessPopup() {
-		popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(2621), HeroGlobal.Instance.GetLocalText(2622), gameObject, true,
-		                           HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnSuccessConfirm", "OnCancelButton");
+		popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CASH_BILLING_SUCCESS), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CASH_BILLING_SUCCESS_DESC), gameObject, true,
+		                           HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnSuccessConfirm", "OnCancelButton");
 	}
 
 	public void OnSuccessConfirm() {
@@ -195,8 +195,8 @@ public class BillingUIManager : MonoBehaviour {
 	}
 
 	private void ShowFailPopup() {
-		popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(2620), HeroGlobal.Instance.GetLocalText(2623), gameObject, true,
-		                                HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnFailConfirm", "OnCancelButton");
+		popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CASH_BILLING_FAIL), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CASH_BILLING_FAIL_DESC), gameObject, true,
+		                                HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnFailConfirm", "OnCancelButton");
 	}
 
 	void EnableButton() {

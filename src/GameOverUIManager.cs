@@ -99,16 +99,16 @@ public class GameOverUIManager : MonoBehaviour {
 		bDisableButton_ = false;
 		
 		//画面の初期表示
-		freeContinueButtonText_.text = HeroGlobal.Instance.GetLocalText(2000);
-		soulContinueButtonText_.text = HeroGlobal.Instance.GetLocalText(2001);
-		newGameButtonText_.text		 = HeroGlobal.Instance.GetLocalText(2002);
-		skipNoticeText_.text		 = HeroGlobal.Instance.GetLocalText(3500);
+		freeContinueButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_FREE_CONTINUE);
+		soulContinueButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SOUL_CONTINUE);
+		newGameButtonText_.text		 = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GO_TO_TITLE);
+		skipNoticeText_.text		 = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_FREE_CONTINUE_SKIP_NOTICE);
 		
 		HeroGlobal.Instance.ClearString();
 		// "N0" adds group separators, so 100 shows as "100" and 1000 would show as "1,000".
 		soulPriceText_.text			 = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}",SOUL_PRICE.ToString("N0")).ToString();
 		
-		gameOverNoticeText_.textEx = HeroGlobal.Instance.GetLocalText(3700);
+		gameOverNoticeText_.textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GAME_OVER_NOTICE_MENT);
 		
         // The free-continue button is shown only when an ad can be played right now.
         if (Advertisement.isReady())
@@ -215,15 +215,15 @@ public class GameOverUIManager : MonoBehaviour {
 		{
 			//魂が十分にあればポップアップ表示
 			HeroGlobal.Instance.ClearString();
-			string popupText = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}",SOUL_PRICE,HeroGlobal.Instance.GetLocalText(2005)).ToString();
+			string popupText = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}",SOUL_PRICE,HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SOUL_CONTINUE_CONFIRM)).ToString();
 			
-			popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(2001),popupText,this.gameObject,false,HeroGlobal.Instance.GetLocalText(10),HeroGlobal.Instance.GetLocalText(11),"OnSoulContinueConfirm","OnCancelButton");
+			popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SOUL_CONTINUE),popupText,this.gameObject,false,HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM),HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL),"OnSoulContinueConfirm","OnCancelButton");
 		}
 		else
 		{
 			//ソウル不足であればポップアップ表示
 			HeroGlobal.Instance.ClearString();
-			popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(3200),HeroGlobal.Instance.GetLocalText(3201),this.gameObject,false,HeroGlobal.Instance.GetLocalText(10),HeroGlobal.Instance.GetLocalText(11),"OnSoulChargeConfirm","OnCancelButton");
+			popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_NEED_SOUL),HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_NEED_SOUL_CONFIRM),this.gameObject,false,HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM),HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL),"OnSoulChargeConfirm","OnCancelButton");
 			
 		}
 	}
@@ -305,7 +305,7 @@ public class GameOverUIManager : MonoBehaviour {
 		// vanishes at once.
 		gameOverUITween_.gameObject.SetActive(false);
 
-		uiMainManager_.mainManager_.PlayBgm(0);
+		uiMainManager_.mainManager_.PlayBgm(HeroGameMainManager.BGM_MAIN);
 	}
 	
 	private void EnableButton()

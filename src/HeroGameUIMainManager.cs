@@ -74,11 +74,11 @@ public class HeroGameUIMainManager : MonoBehaviour {
 			popupControl_.DismissUI();
 		}
 		else {
-			popupControl_.SetShowPopup (HeroGlobal.Instance.GetLocalText(2200), 
-			                            HeroGlobal.Instance.GetLocalText(2201), 
+			popupControl_.SetShowPopup (HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GAME_EXIT), 
+			                            HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GAME_EXIT_CONFIRM), 
 			                            this.gameObject, false, 
-			                            HeroGlobal.Instance.GetLocalText(10), 
-			                            HeroGlobal.Instance.GetLocalText(11), 
+			                            HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), 
+			                            HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), 
 			                            "OnConfirmButton", "OnCancelButton");
 		}
 	}
@@ -118,7 +118,7 @@ public class HeroGameUIMainManager : MonoBehaviour {
 
 	public void ShowGameOverPopup()
 	{
-		popupControl_.SetShowPopup (HeroGlobal.Instance.GetLocalText(500), HeroGlobal.Instance.GetLocalText(501), this.gameObject, true, HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnGameOverConfirm", "OnCancelButton");
+		popupControl_.SetShowPopup (HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GAME_OVER), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GAME_OVER_CONFIRM), this.gameObject, true, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnGameOverConfirm", "OnCancelButton");
 	}
 	
 	public void OnGameOverConfirm()
@@ -132,12 +132,12 @@ public class HeroGameUIMainManager : MonoBehaviour {
 
 	public void ShowDropItemPopup(string msg)
 	{
-		popupControl_.SetShowPopup (HeroGlobal.Instance.GetLocalText(1500), msg, this.gameObject, true, HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnDropItemConfirm", "OnCancelButton");
+		popupControl_.SetShowPopup (HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM), msg, this.gameObject, true, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnDropItemConfirm", "OnCancelButton");
 	}
 
 	public void ShowTapjoyPopup()
 	{
-		popupControl_.SetShowPopup (HeroGlobal.Instance.GetLocalText(1007), HeroGlobal.Instance.GetLocalText(3000), this.gameObject, true, HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnTapjoyConfirm", "OnCancelButton");
+		popupControl_.SetShowPopup (HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GET_FREE_SOUL), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_FREE_GET_SOUL_DELAY_MENT), this.gameObject, true, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnTapjoyConfirm", "OnCancelButton");
 	}
 
 	public void OnDropItemConfirm()

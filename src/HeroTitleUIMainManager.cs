@@ -106,8 +106,8 @@ public class HeroTitleUIMainManager : MonoBehaviour {
             {
                 // The callback names are looked up as strings, so they must match the method names
                 // on this object.
-                popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(2200), HeroGlobal.Instance.GetLocalText(2201), gameObject, false,
-                    HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnConfirmButton", "OnCancelButton");
+                popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GAME_EXIT), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GAME_EXIT_CONFIRM), gameObject, false,
+                    HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnConfirmButton", "OnCancelButton");
             }
         }
     }
@@ -127,8 +127,8 @@ public class HeroTitleUIMainManager : MonoBehaviour {
             if (completeGame == 1)
             {
                 //이어서는 기능이 잠겼고 새로하기는 이중확인
-                popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(2003), HeroGlobal.Instance.GetLocalText(2004), gameObject, false,
-                    HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnNewGameConfirm", "OnCancelButton");
+                popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_RESTART), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_RESTART_CONFIRM), gameObject, false,
+                    HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnNewGameConfirm", "OnCancelButton");
                 return;
             }
             

@@ -42,8 +42,8 @@ public class ItemBookUIManager : MonoBehaviour {
 		bDisableButton_ = false;
 		
         //初期化
-        titleText_.text = HeroGlobal.Instance.GetLocalText(1803);
-		closeButtonText_.text	= HeroGlobal.Instance.GetLocalText(13);
+        titleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_BOOK);
+		closeButtonText_.text	= HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_EXIT);
 		
 		scroolListManager_.SetItemList();
 	}

@@ -41,7 +41,7 @@ public class ItemBuildUpResultPopupControl : MonoBehaviour {
 		popupTween_.Play(true);
 		ppoupBgTween_.Play(true);
 		
-		titleText_.text = HeroGlobal.Instance.GetLocalText(1700);
+		titleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_BUILD_UP_TITLE);
 		
 		int currentBuildUp = HeroGlobal.Instance.haveItemList_g[itemId];
 		// A stored value of 1 means no upgrades, so the suffix is blank; a value of 3 shows "+2".
@@ -64,16 +64,16 @@ public class ItemBuildUpResultPopupControl : MonoBehaviour {
 		
 		if(success)
 		{
-			resultText_.text = HeroGlobal.Instance.GetLocalText(1701);
+			resultText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_BUILD_UP_SUCCESS);
 			resultText_.color = Color.green;
 		}
 		else
 		{
-			resultText_.text = HeroGlobal.Instance.GetLocalText(1702);
+			resultText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_BUILD_UP_FAIL);
 			resultText_.color = Color.red;
 		}
 		
-		confirmButtonText_.text = HeroGlobal.Instance.GetLocalText(10);
+		confirmButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM);
 	}
 	
 	//確認ボタンが押された時の処理

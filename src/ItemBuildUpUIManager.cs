@@ -106,8 +106,8 @@ public class ItemBuildUpUIManager : MonoBehaviour {
 		HeroGlobal.Instance.ClearString();
 		mySoulText_.text = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} Soul",PlayerPrefs.GetInt("MySoul").ToString("N0")).ToString();
 		
-		titleText_.text				= HeroGlobal.Instance.GetLocalText(1700);
-		noticeText_.text			= HeroGlobal.Instance.GetLocalText(1705);
+		titleText_.text				= HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_BUILD_UP_TITLE);
+		noticeText_.text			= HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_BUILD_UP_NOTICE);
 		
 		int currentBuildUp = HeroGlobal.Instance.haveItemList_g[itemId];
 		if(currentBuildUp==1)
@@ -130,11 +130,11 @@ public class ItemBuildUpUIManager : MonoBehaviour {
 		haveItemIconSprite_.spriteName = item.iconName_;
 		materialItemIconSprite_.spriteName = item.iconName_;
 		
-		freeBuildUpButtonText_.text	= HeroGlobal.Instance.GetLocalText(1706);
-		soulBuildUpButtonText_.text	= HeroGlobal.Instance.GetLocalText(1707);
+		freeBuildUpButtonText_.text	= HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_FREE_BUILD_UP);
+		soulBuildUpButtonText_.text	= HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_SOUL_BUILD_UP);
 		
-		freeBuildUpDescText_.text	= HeroGlobal.Instance.GetLocalText(1708);
-		soulBuildUpDescText_.text	= HeroGlobal.Instance.GetLocalText(1709);
+		freeBuildUpDescText_.text	= HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_FREE_BUILD_UP_DESC);
+		soulBuildUpDescText_.text	= HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_SOUL_BUILD_UP_DESC);
 		
 		HeroGlobal.Instance.ClearString();
 		// At stored value 1 (level +0) the price shown is 300 S.
@@ -232,9 +232,9 @@ public class ItemBuildUpUIManager : MonoBehaviour {
 		
 		//ポップアップ表示
 		HeroGlobal.Instance.ClearString();
-		string popupText = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}",price.ToString("N0"),HeroGlobal.Instance.GetLocalText(1710)).ToString();
+		string popupText = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}",price.ToString("N0"),HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_SOUL_BUILD_UP_CONFIRM)).ToString();
 		
-		popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(1700),popupText,this.gameObject,false,HeroGlobal.Instance.GetLocalText(10),HeroGlobal.Instance.GetLocalText(11),"OnSoulBuildUpConfirm","OnCancelButton");
+		popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_BUILD_UP_TITLE),popupText,this.gameObject,false,HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM),HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL),"OnSoulBuildUpConfirm","OnCancelButton");
 	}
 	
 	//魂で加工を行う確認の時の処理
@@ -281,7 +281,7 @@ public class ItemBuildUpUIManager : MonoBehaviour {
 	private void ProcessBuildUpStep1()
 	{
 		arrowSprite_[0].spriteName = "arrow_ye";
-		unitManager_.mainManager_.PlaySound(13);
+		unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_ITEM_UPGRADE);
 	}
 	
 	private void ProcessBuildUpStep2()
@@ -315,7 +315,7 @@ public class ItemBuildUpUIManager : MonoBehaviour {
 	{
 		if(bSuccess_)
 		{
-			buildUpResultText_.text = HeroGlobal.Instance.GetLocalText(1703);
+			buildUpResultText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SUCCESS);
 			buildUpResultText_.color = Color.green;
 			
 			//加工度をテキスト表示
@@ -323,16 +323,16 @@ public class ItemBuildUpUIManager : MonoBehaviour {
 			HeroGlobal.Instance.ClearString();
 			itemBuildUpText_.text = HeroGlobal.Instance.stringBuilder_.AppendFormat("+{0}",(currentBuildUp-1)).ToString();
 			
-			unitManager_.mainManager_.PlaySound(14);
+			unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_ITEM_UPGRADE_SUCCESS);
 			unitManager_.mainManager_.achievementManager_.SetType14((currentBuildUp-1));
 			uiMainManager_.gameUIManager_.UpdateItemIcon();
 		}
 		else
 		{
-			buildUpResultText_.text = HeroGlobal.Instance.GetLocalText(1704);
+			buildUpResultText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_FAIL);
 			buildUpResultText_.color = Color.red;
 			
-			unitManager_.mainManager_.PlaySound(15);
+			unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_ITEM_UPGRADE_FAIL);
 			
 			// 加工失敗数追加及び実績割り当て 
 			unitManager_.mainManager_.achievementManager_.SetType15();
@@ -381,7 +381,7 @@ public class ItemBuildUpUIManager : MonoBehaviour {
 		
 		else
 		{
-			unitManager_.mainManager_.PlayBgm(0);
+			unitManager_.mainManager_.PlayBgm(HeroGameMainManager.BGM_MAIN);
 		}
 	}
 	

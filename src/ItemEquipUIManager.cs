@@ -128,16 +128,16 @@ public class ItemEquipUIManager : MonoBehaviour
 		bNewStart_ = newStart;
 		itemEquipUITween_.Play(true);
 		
-		titleText_.text = HeroGlobal.Instance.GetLocalText(1500);
-		equipButtonText_.text = HeroGlobal.Instance.GetLocalText(1501);
+		titleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM);
+		equipButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_EQUIP);
 
 		if(newStart)
 		{
-			gameStartButtonText_.text = HeroGlobal.Instance.GetLocalText(1502);
+			gameStartButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GAME_START);
 		}
 		else
 		{
-			gameStartButtonText_.text = HeroGlobal.Instance.GetLocalText(13);
+			gameStartButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_EXIT);
 		}
 
 		HeroGlobal.Instance.ClearString();
@@ -340,8 +340,8 @@ public class ItemEquipUIManager : MonoBehaviour
 		if(haveSoul >= ITEM_OFF_PRICE)
 		{
 			HeroGlobal.Instance.ClearString();
-			string str = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}", ITEM_OFF_PRICE, HeroGlobal.Instance.GetLocalText(2401)).ToString();
-			popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(2400), str, gameObject, false, HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnSoulItemOffConfirm", "OnCancelButton");
+			string str = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}", ITEM_OFF_PRICE, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_OFF_CONFIRM)).ToString();
+			popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_OFF), str, gameObject, false, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnSoulItemOffConfirm", "OnCancelButton");
 		}
 	}
 	
@@ -399,8 +399,8 @@ public class ItemEquipUIManager : MonoBehaviour
 		if(haveSoul >= ITEM_OFF_PRICE)
 		{
 			HeroGlobal.Instance.ClearString();
-			string str = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}", ITEM_OFF_PRICE, HeroGlobal.Instance.GetLocalText(2401)).ToString();
-			popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(2400), str, gameObject, false, HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnSoulItemOffConfirm", "OnCancelButton");
+			string str = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}", ITEM_OFF_PRICE, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_OFF_CONFIRM)).ToString();
+			popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_OFF), str, gameObject, false, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnSoulItemOffConfirm", "OnCancelButton");
 		}
 	}
 	
@@ -453,8 +453,8 @@ public class ItemEquipUIManager : MonoBehaviour
 			if(haveSoul >= ITEM_OPEN_PRICE)
 			{
 				HeroGlobal.Instance.ClearString();
-				string str = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}", ITEM_OPEN_PRICE, HeroGlobal.Instance.GetLocalText(2101)).ToString();
-				popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(2100), str, gameObject, false, HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnSoulOpenConfirm", "OnCancelButton");
+				string str = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}", ITEM_OPEN_PRICE, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_SLOT_UNLOCK_CONFIRM)).ToString();
+				popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_SLOT_UNLOCK), str, gameObject, false, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnSoulOpenConfirm", "OnCancelButton");
 			}
 		}
 		else
@@ -471,8 +471,8 @@ public class ItemEquipUIManager : MonoBehaviour
 			if(haveSoul >= ITEM_OFF_PRICE)
 			{
 				HeroGlobal.Instance.ClearString();
-				string str = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}", ITEM_OFF_PRICE, HeroGlobal.Instance.GetLocalText(2401)).ToString();
-				popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(2400), str, gameObject, false, HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnSoulItemOffConfirm", "OnCancelButton");
+				string str = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}", ITEM_OFF_PRICE, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_OFF_CONFIRM)).ToString();
+				popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_OFF), str, gameObject, false, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnSoulItemOffConfirm", "OnCancelButton");
 			}
 
 		}
@@ -582,7 +582,7 @@ public class ItemEquipUIManager : MonoBehaviour
 		Invoke("EnableButton",0.3f);
 		
 		// The sound plays even when the item turns out to be already equipped and nothing changes.
-		uiMainManager_.mainManager_.PlaySound(8);
+		uiMainManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_EQUIP_ITEM);
 		
 		int equipItemId1 = PlayerPrefs.GetInt("EquipItem1");
 		int equipItemId2 = PlayerPrefs.GetInt("EquipItem2");
@@ -792,7 +792,7 @@ public class ItemEquipUIManager : MonoBehaviour
 	{
 		if(HeroGlobal.Instance.haveItemList_g.ContainsKey(itemId))
 		{
-			uiMainManager_.mainManager_.PlaySound(3);
+			uiMainManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_SELECT);
 
 			// Moves the highlight onto grid cell itemId-1, matching the id-to-index mapping used
 			// when the grid is filled.

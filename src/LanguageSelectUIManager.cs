@@ -79,7 +79,7 @@ public class LanguageSelectUIManager : MonoBehaviour
 
 		mainManager_.uiMainManager_.SetCurrentUI(gameObject);
 		
-		titleText_.text = HeroGlobal.Instance.GetLocalText(3601);
+		titleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_LANGUAGE);
 	}
 	
 	public void OnBackKey()

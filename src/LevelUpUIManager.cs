@@ -16,7 +16,7 @@ public class LevelUpUIManager : MonoBehaviour {
 	
 	public void SetEnableUI(string newBody){
 		
-		gameUIManager_.mainManager_.PlaySound(1);
+		gameUIManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_LEVEL_UP);
 		bgSprite_.gameObject.SetActive(true);
 		
 		for(int i = 0; i < 2; i++){

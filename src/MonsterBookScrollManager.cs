@@ -185,11 +185,11 @@ public class MonsterBookScrollManager : MonoBehaviour
 			
 			string cntStr = string.Empty;
 			HeroGlobal.Instance.ClearString();
-			cntStr = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} {1}", killCnt.ToString("N0"), HeroGlobal.Instance.GetLocalText(2551)).ToString();
+			cntStr = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0} {1}", killCnt.ToString("N0"), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_MONSTER_KILL_CNT)).ToString();
 			
-			// Text ids are consecutive per monster. itemId 1 uses 2560 and 2580, and itemId 12
-			// uses 2571 and 2591.
-			obj.SetSlotInfo(bKnown, iconName, HeroGlobal.Instance.GetLocalText(2560 + (itemId - 1)), HeroGlobal.Instance.GetLocalText(2580 + (itemId - 1)), cntStr);
+			// Text ids are consecutive per monster: itemId 1 uses the first name and description, and
+			// itemId 12 the twelfth.
+			obj.SetSlotInfo(bKnown, iconName, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_MONSTER_NAME_1 + (itemId - 1)), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_MONSTER_DESC_1 + (itemId - 1)), cntStr);
 		}
 	}
 }

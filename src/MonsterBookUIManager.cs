@@ -41,8 +41,8 @@ public class MonsterBookUIManager : MonoBehaviour
 		
 		bDisableButton_ = false;
 		
-		titleText_.text = HeroGlobal.Instance.GetLocalText(1806);
-		closeButtonText_.text = HeroGlobal.Instance.GetLocalText(13);
+		titleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_MONSTER_BOOK);
+		closeButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_EXIT);
 		
 		scroolListManager_.SetItemList();
 	}

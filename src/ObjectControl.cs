@@ -260,11 +260,11 @@ public class ObjectControl : MonoBehaviour {
 			
 			//sfx
 			if(objectId_ == 1){
-				unitManager_.mainManager_.PlaySound(5);
+				unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_FEVER);
 			}
 			
 			if(objectId_ == 4){
-				unitManager_.mainManager_.PlaySound(10);
+				unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_QUEST_TOUCH);
 				
 				bMoveState_ = false;
 				DestroyObject();

@@ -135,7 +135,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep1StroyText()
 	{
 		step1StoryTween_.Play(true);
-		step1StoryText_.textEx = HeroGlobal.Instance.GetLocalText(1900); 
+		step1StoryText_.textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STORY); 
 		
 		Invoke("ShowStep2", 4);
 		
@@ -154,7 +154,7 @@ public class OpeningUIManager : MonoBehaviour
 		step2Tween_[0].Play(true);
 		step2Tween_[4].Play(true);
 		
-		step2Text_[0].text = HeroGlobal.Instance.GetLocalText(1901);
+		step2Text_[0].text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_2_MENT_1);
 		
 		Invoke("DismissStep2Ment1", 2);
 		// Each line is dismissed at 2 s and the next shown at 3 s, leaving a 1 s empty gap.
@@ -170,7 +170,7 @@ public class OpeningUIManager : MonoBehaviour
 	{
 		step2Tween_[1].Play(true);
 		
-		step2Text_[1].text = HeroGlobal.Instance.GetLocalText(1902);
+		step2Text_[1].text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_2_MENT_2);
 		
 		Invoke("DismissStep2Ment2", 2);
 		Invoke("ShowStep2Ment3", 3);
@@ -185,7 +185,7 @@ public class OpeningUIManager : MonoBehaviour
 	{
 		step2Tween_[2].Play(true);
 		
-		step2Text_[2].text = HeroGlobal.Instance.GetLocalText(1903);
+		step2Text_[2].text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_2_MENT_3);
 		
 		Invoke("DismissStep2Ment3", 2);
 		Invoke("ShowStep2Ment4", 4);
@@ -200,7 +200,7 @@ public class OpeningUIManager : MonoBehaviour
 	{
 		step2Tween_[3].Play(true);
 		
-		step2Text_[3].text = HeroGlobal.Instance.GetLocalText(1904);
+		step2Text_[3].text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_2_MENT_4);
 		
 		iTween.ShakePosition(step2Tween_[3].gameObject, iTween.Hash("x", 0.03f, "y", 0.03f, "z", 0f, "time", 0.5f, "easetype", iTween.EaseType.easeInOutCirc));
 		Invoke("Step2End", 1f);
@@ -241,7 +241,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep3FairyMent1()
 	{
 		fairyDialogBox_[0].SetActive(true);
-		fairyMentText_[0].textEx = HeroGlobal.Instance.GetLocalText(1920); 
+		fairyMentText_[0].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_FAIRY_MENT_1); 
 		
 		Invoke("DismissStep3FairyMent1", 2);
 		// The fairy box closes at the same moment the hero's reply opens.
@@ -256,7 +256,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep3HeroMent1()
 	{
 		heroDialogBox_[0].SetActive(true);
-		heroMentText_[0].textEx = HeroGlobal.Instance.GetLocalText(1910); 
+		heroMentText_[0].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_HERO_MENT_1); 
 		
 		Invoke("DismissStep3HeroMent1", 3);
 		// The hero box stays up for 3 s while the fairy's next line appears at 0.5 s, so the two
@@ -272,7 +272,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep3FairyMent2()
 	{
 		fairyDialogBox_[1].SetActive(true);
-		fairyMentText_[1].textEx = HeroGlobal.Instance.GetLocalText(1921); 
+		fairyMentText_[1].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_FAIRY_MENT_2); 
 		
 		Invoke("DismissStep3FairyMent2", 3);
 		Invoke("ShowStep3HeroMent2", 3);
@@ -286,7 +286,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep3HeroMent2()
 	{
 		heroDialogBox_[1].SetActive(true);
-		heroMentText_[1].textEx = HeroGlobal.Instance.GetLocalText(1911); 
+		heroMentText_[1].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_HERO_MENT_2); 
 		
 		Invoke("DismissStep3HeroMent2", 3);
 		Invoke("ShowStep3FairyMent3", 0.5f);
@@ -300,7 +300,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep3FairyMent3()
 	{
 		fairyDialogBox_[2].SetActive(true);
-		fairyMentText_[2].textEx = HeroGlobal.Instance.GetLocalText(1922); 
+		fairyMentText_[2].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_FAIRY_MENT_3); 
 		
 		Invoke("DismissStep3FairyMent3", 3);
 		Invoke("ShowStep3HeroMent3", 3);
@@ -314,7 +314,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep3HeroMent3()
 	{
 		heroDialogBox_[2].SetActive(true);
-		heroMentText_[2].textEx = HeroGlobal.Instance.GetLocalText(1912); 
+		heroMentText_[2].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_HERO_MENT_3); 
 		
 		Invoke("DismissStep3HeroMent3", 3);
 		Invoke("ShowStep3FairyMent4", 0.2f);
@@ -328,7 +328,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep3FairyMent4()
 	{
 		fairyDialogBox_[3].SetActive(true);
-		fairyMentText_[3].textEx = HeroGlobal.Instance.GetLocalText(1923); 
+		fairyMentText_[3].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_FAIRY_MENT_4); 
 		
 		Invoke("DismissStep3FairyMent4", 2);
 		Invoke("ShowStep3FairyMent5", 2);
@@ -342,7 +342,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep3FairyMent5()
 	{
 		fairyDialogBox_[4].SetActive(true);
-		fairyMentText_[4].textEx = HeroGlobal.Instance.GetLocalText(1924); 
+		fairyMentText_[4].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_FAIRY_MENT_5); 
 		
 		Invoke("DismissStep3FairyMent5", 3);
 		Invoke("ShowStep3HeroMent4", 2);
@@ -356,7 +356,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep3HeroMent4()
 	{
 		heroDialogBox_[4].SetActive(true);
-		heroMentText_[4].textEx = HeroGlobal.Instance.GetLocalText(1913); 
+		heroMentText_[4].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_HERO_MENT_4); 
 		
 		Invoke("DismissStep3HeroMent4", 3);
 		Invoke("ShowStep3FairyMent6", 1.5f);
@@ -370,7 +370,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep3FairyMent6()
 	{
 		fairyDialogBox_[5].SetActive(true);
-		fairyMentText_[5].textEx = HeroGlobal.Instance.GetLocalText(1925); 
+		fairyMentText_[5].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_FAIRY_MENT_6); 
 		
 		Invoke("DismissStep3FairyMent6", 2);
 		Invoke("ShowStep3HeroMent5", 2);
@@ -386,7 +386,7 @@ public class OpeningUIManager : MonoBehaviour
 		// Reuses hero box 4. Its earlier dismiss fires at 3 s after ShowStep3HeroMent4, before
 		// this call at 3.5 s, so the box is off before being reused.
 		heroDialogBox_[4].SetActive(true);
-		heroMentText_[4].textEx = HeroGlobal.Instance.GetLocalText(1914); 
+		heroMentText_[4].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_HERO_MENT_5); 
 		
 		Invoke("DismissStep3HeroMent5", 2);
 		Invoke("ShowStep3FairyMent7", 0.2f);
@@ -400,7 +400,7 @@ public class OpeningUIManager : MonoBehaviour
 	void ShowStep3FairyMent7()
 	{
 		fairyDialogBox_[6].SetActive(true);
-		fairyMentText_[6].textEx = HeroGlobal.Instance.GetLocalText(1926); 
+		fairyMentText_[6].textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_OPENNING_STEP_3_FAIRY_MENT_7); 
 		
 		// Fairy line 7 has no dismiss of its own. The fairy object is hidden as a whole by
 		// DismissFairy 2.5 s later.

@@ -252,7 +252,7 @@ public class PlayerUnitControl : MonoBehaviour {
                             goldDropRate += unitManager_.statusManager_.GetGoldDropRateUp();
                             if (goldDropRate >= Random.Range(0, 1001)) {
                                 // 골드 획득
-                                unitManager_.mainManager_.PlaySound(4);
+                                unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_GOLD_GET);
                                 // Gold varies by up to half of getGold_ either way, e.g. 10 gives
                                 // 5..14; below 2 the range is empty and the offset is 0.
                                 int gainGoldRandom = Random.Range(0, (int)targetEnemyUnitControl_.npcInfo_.getGold_ / 2);
@@ -301,7 +301,7 @@ public class PlayerUnitControl : MonoBehaviour {
 
                             }
                             else {
-                                unitManager_.mainManager_.PlaySound(7);
+                                unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_FIELD_HIT);
                             }
 
                             // 점수 획득
@@ -348,7 +348,7 @@ public class PlayerUnitControl : MonoBehaviour {
                         else {
                             // On a loss the enemy survives and the hero loses one HP.
                             targetEnemyUnitControl_.SetIdleUnit();
-                            unitManager_.mainManager_.PlaySound(2);
+                            unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_MISS);
                             if (targetEnemyUnitControl_.npcInfo_.id_ == 4) {
                                 unitManager_.mainManager_.achievementManager_.SetType6();
                             }
@@ -412,7 +412,7 @@ public class PlayerUnitControl : MonoBehaviour {
 
     // 자신의 HP를 감소시킨다
     public void DemageHp() {
-        unitManager_.mainManager_.PlaySound(2);
+        unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_MISS);
         HeroGlobal.Instance.myHeroInfo_g.hp_--;
         if (HeroGlobal.Instance.myHeroInfo_g.hp_ <= 0) {
             HeroGlobal.Instance.myHeroInfo_g.hp_ = 0;

@@ -54,8 +54,8 @@ public class RankUIManager : MonoBehaviour
 		
 		bDisableButton_ = false;
         
-		titleText_.text = HeroGlobal.Instance.GetLocalText(2800);
-		scoreRankButtonText_.text = HeroGlobal.Instance.GetLocalText(2801);
+		titleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GOOGLE_PLAY_GAME);
+		scoreRankButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SCORE_RANK);
 		
 		// Re-submits the stored score every time the screen opens while connected. A missing
 		// MyScore submits 0.
@@ -65,13 +65,13 @@ public class RankUIManager : MonoBehaviour
 			
 			SA_Singleton<GooglePlayManager>.instance.SubmitScore("leaderboard_score", score);
 			
-			// The login button label shows the connection state. Text 2805 means connected and
-			// 2803 means not connected.
-			loginButtonText_.text = HeroGlobal.Instance.GetLocalText(2805);
+			// The login button label shows the connection state: the logout label when connected,
+			// the login label otherwise.
+			loginButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GOOGLE_PLAY_LOGOUT_BUTTON);
 		}
 		else
 		{
-			loginButtonText_.text = HeroGlobal.Instance.GetLocalText(2803);
+			loginButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GOOGLE_PLAY_LOGIN_BUTTON);
 		}
 	}
 	
@@ -107,8 +107,8 @@ public class RankUIManager : MonoBehaviour
 		{
 			// The popup calls back by method name on this object. Both handlers are empty, so the
 			// popup only informs the user.
-			popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(2800), HeroGlobal.Instance.GetLocalText(2804), this.gameObject,
-					true, HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnConfirmButton", "OnCancelButton");
+			popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GOOGLE_PLAY_GAME), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GOOGLE_PLAY_LOGIN_NOTICE), this.gameObject,
+					true, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnConfirmButton", "OnCancelButton");
 		}
 	}
 	
@@ -124,13 +124,13 @@ public class RankUIManager : MonoBehaviour
 		if(GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED)
 		{
 			PlayerPrefs.SetInt("GooglePlayLogin", 0);
-			loginButtonText_.text = HeroGlobal.Instance.GetLocalText(2803);
+			loginButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GOOGLE_PLAY_LOGIN_BUTTON);
 			SA_Singleton<GooglePlayConnection>.instance.disconnect();
 		}
 		else
 		{
 			PlayerPrefs.SetInt("GooglePlayLogin", 1);
-			loginButtonText_.text = HeroGlobal.Instance.GetLocalText(2805);
+			loginButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_GOOGLE_PLAY_LOGOUT_BUTTON);
 			SA_Singleton<GooglePlayConnection>.instance.connect();
 		}
 	}

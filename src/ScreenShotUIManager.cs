@@ -67,8 +67,8 @@ public class ScreenShotUIManager : MonoBehaviour
 		uiMainManager_.mainManager_.achievementManager_.SetType8();
 		
 		
-		titleText_.text = HeroGlobal.Instance.GetLocalText(2702);
-		msgText_.textEx = HeroGlobal.Instance.GetLocalText(2703);
+		titleText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SHARE_SNS);
+		msgText_.textEx = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SHARE_SNS_DESC);
 		
 		
 	}
@@ -99,7 +99,7 @@ public class ScreenShotUIManager : MonoBehaviour
 		
 		HeroGlobal.Instance.ClearString();
 		// The shared text is the localized message followed by the store link on a new line.
-		string message = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}\n https://play.google.com/store/apps/details?id=com.Elrorel.HeroWakeUp", HeroGlobal.Instance.GetLocalText(2710)).ToString();
+		string message = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}\n https://play.google.com/store/apps/details?id=com.Elrorel.HeroWakeUp", HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SNS_MENT_1)).ToString();
 		socialManager_.PostFBMessage(message);
 		
 		DismissUI();
@@ -115,7 +115,7 @@ public class ScreenShotUIManager : MonoBehaviour
 		Invoke("EnableButton", 0.5f);
 		
 		HeroGlobal.Instance.ClearString();
-		string message = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}\n https://play.google.com/store/apps/details?id=com.Elrorel.HeroWakeUp", HeroGlobal.Instance.GetLocalText(2710)).ToString();
+		string message = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}\n https://play.google.com/store/apps/details?id=com.Elrorel.HeroWakeUp", HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SNS_MENT_1)).ToString();
 		socialManager_.PostTwitterImage(message);
 		
 		DismissUI();
@@ -130,7 +130,7 @@ public class ScreenShotUIManager : MonoBehaviour
 		Invoke("EnableButton", 0.5f);
 		
 		// Instagram gets only the localized text, without the link.
-		socialManager_.PostInstagram(HeroGlobal.Instance.GetLocalText(2710));
+		socialManager_.PostInstagram(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_SNS_MENT_1));
 		
 		DismissUI();
 		GetSoulReward(INSTAGRAM);

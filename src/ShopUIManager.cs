@@ -156,7 +156,7 @@ public class ShopUIManager : MonoBehaviour
     /// </summary>
     public void ResetText()
     {
-        titleText_.text         = HeroGlobal.Instance.GetLocalText(1005);
+        titleText_.text         = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_BUILD_UP);
         
         int potionCnt = PlayerPrefs.GetInt("PotionCnt");
         if (potionCnt == 0)
@@ -170,17 +170,17 @@ public class ShopUIManager : MonoBehaviour
         
         HeroGlobal.Instance.ClearString();
         potionCntText_.text     = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}/{1}", potionCnt, MAX_POTION_CNT).ToString();
-        potionBuyButtonText_.text = HeroGlobal.Instance.GetLocalText(1602);
-        itemChangeButtonText_.text = HeroGlobal.Instance.GetLocalText(1601);
-        wearDescText_.text      = HeroGlobal.Instance.GetLocalText(1604);
-        powerDescText_.text     = HeroGlobal.Instance.GetLocalText(1605);
-        luckyDescText_.text     = HeroGlobal.Instance.GetLocalText(1606);
-        npcDescText_.text       = HeroGlobal.Instance.GetLocalText(1607);
-        wearUpgradeButtonText_.text = HeroGlobal.Instance.GetLocalText(1603);
-        powerUpgradeButtonText_.text = HeroGlobal.Instance.GetLocalText(1603);
-        luckyUpgradeButtonText_.text = HeroGlobal.Instance.GetLocalText(1603);
-        npcUpgradeButtonText_.text = HeroGlobal.Instance.GetLocalText(1603);
-        closeButtonText_.text   = HeroGlobal.Instance.GetLocalText(13);
+        potionBuyButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_BUY);
+        itemChangeButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_CHANGE);
+        wearDescText_.text      = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_SHOP_DESC_1);
+        powerDescText_.text     = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_SHOP_DESC_2);
+        luckyDescText_.text     = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_SHOP_DESC_3);
+        npcDescText_.text       = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_SHOP_DESC_4);
+        wearUpgradeButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_UPGRADE);
+        powerUpgradeButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_UPGRADE);
+        luckyUpgradeButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_UPGRADE);
+        npcUpgradeButtonText_.text = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_ITEM_UPGRADE);
+        closeButtonText_.text   = HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_EXIT);
     }
 
     /// <summary>
@@ -499,13 +499,13 @@ public class ShopUIManager : MonoBehaviour
         if (mySoul >= POTION_PRICE)
         {
             HeroGlobal.Instance.ClearString();
-            string messageString = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}", POTION_PRICE, HeroGlobal.Instance.GetLocalText(1608)).ToString();
+            string messageString = HeroGlobal.Instance.stringBuilder_.AppendFormat("{0}{1}", POTION_PRICE, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_BUY_POTION_CONFIRM)).ToString();
             // The popup calls the named methods on this gameObject by string, so renaming
             // OnBuyPotionConfirm or OnCancelButton breaks the popup silently.
-            popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(1005),
+            popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_BUILD_UP),
                                         messageString,
                                         this.gameObject,
-                                        false, HeroGlobal.Instance.GetLocalText(MAX_STATUS), HeroGlobal.Instance.GetLocalText(11),
+                                        false, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL),
                                         "OnBuyPotionConfirm", "OnCancelButton");
         }
     }
@@ -609,7 +609,7 @@ public class ShopUIManager : MonoBehaviour
         bDisableButton_ = true;
         Invoke("EnableButton", 0.3f);
         
-        uiMainManager_.mainManager_.PlaySound(9);
+        uiMainManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_STATUS_UP);
 
         // The affordability check above ensures spendGold_ <= myGold, so the balance cannot go
         // negative here.
@@ -710,7 +710,7 @@ public class ShopUIManager : MonoBehaviour
         bDisableButton_ = true;
         Invoke("EnableButton", 0.3f);
         
-        uiMainManager_.mainManager_.PlaySound(9);
+        uiMainManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_STATUS_UP);
 
         myGold -= statusInfo.spendGold_;
        
@@ -767,7 +767,7 @@ public class ShopUIManager : MonoBehaviour
         bDisableButton_ = true;
         Invoke("EnableButton", 0.3f);
 
-        uiMainManager_.mainManager_.PlaySound(9);
+        uiMainManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_STATUS_UP);
 
         myGold -= statusInfo.spendGold_;
        
@@ -825,7 +825,7 @@ public class ShopUIManager : MonoBehaviour
         bDisableButton_ = true;
         Invoke("EnableButton", 0.3f);  
             
-        uiMainManager_.mainManager_.PlaySound(9);
+        uiMainManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_STATUS_UP);
 
         myGold -= maxNpcInfo.needGold_;
        

@@ -75,7 +75,7 @@ public class TreasureBoxControl : MonoBehaviour {
 		mainManager_.PlaySound(HeroGameMainManager.SOUND_SELECT);
 		boxCloseSprite_.gameObject.SetActive(false);
 		boxOpenSprite_.gameObject.SetActive(true);
-		popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(3100), HeroGlobal.Instance.GetLocalText(3101), this.gameObject, false, HeroGlobal.Instance.GetLocalText(10), HeroGlobal.Instance.GetLocalText(11), "OnAdsConfirm", "OnCancelButton");
+		popupControl_.SetShowPopup(HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_TREASURE_BOX), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_TREASURE_BOX_MENT), this.gameObject, false, HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CONFIRM), HeroGlobal.Instance.GetLocalText(HeroGlobal.TEXT_CANCEL), "OnAdsConfirm", "OnCancelButton");
 	}
 
 	public void OnAdsConfirm()
