@@ -521,7 +521,7 @@ public class AdventureCutInUIManager : MonoBehaviour {
 			// Stage 12 marks the whole game as cleared and never advances MaxAdventure; other
 			// stages unlock the next one only when the highest unlocked stage is the one being
 			// cleared.
-			if (selectedAdventureId_ == 12) {
+			if (selectedAdventureId_ == HeroGlobal.MAX_ADVENTURE) {
 				//@ 다 깼으므로 게임 클리어~
 				PlayerPrefs.SetInt("GameClear", 1);
 

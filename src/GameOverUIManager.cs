@@ -125,7 +125,7 @@ public class GameOverUIManager : MonoBehaviour {
 		int maxStage = PlayerPrefs.GetInt("MaxAdventure");
 
 		//最終ステージはフリーコンティニュー不可能
-		if(maxStage==12)
+		if(maxStage==HeroGlobal.MAX_ADVENTURE)
 		{
 			// Applied after the ad check, so at stage 12 the button stays hidden even when an ad
 			// is ready.

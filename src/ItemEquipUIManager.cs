@@ -255,7 +255,7 @@ public class ItemEquipUIManager : MonoBehaviour
 		
 		// Owned-item grid index i maps to item id i+1, so itemTable_g and haveItemList_g must
 		// contain ids 1..15.
-		for(int i = 0; i < 15; ++i)
+		for(int i = 0; i < ItemManager.MAX_ITEM_CNT; ++i)
 		{
 			itemInfo = HeroGlobal.Instance.itemTable_g[i+1];
 			haveItemListSprite_[i].spriteName = itemInfo.iconName_;

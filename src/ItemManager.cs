@@ -150,8 +150,8 @@ public class ItemManager : MonoBehaviour {
 				itemNpcPerfectWin_ = 10000;
 			}else if(itemId == 9){
 				itemNpcLifeSteal_ = (int)info.defaltValue_;
-			}else if(itemId == ItemManager.MAX_BUILD_UP){
-				unitManager_.feverPlayTime_ = 12 + info.defaltValue_;
+			}else if(itemId == 10){
+				unitManager_.feverPlayTime_ = HeroUnitManager.DEFALT_FEVER_PLAY_TIME + info.defaltValue_;
 			}else if(itemId == 11){
 				itemBuildUpRateUp_ = info.defaltValue_;
 			}else if(itemId == 12){
@@ -160,7 +160,7 @@ public class ItemManager : MonoBehaviour {
 				itemMaxHpUp_[1] = (int)info.defaltValue_;
 			}else if(itemId == 14){
 				itemAdventureSuccessRateUp_ = info.defaltValue_ + (info.addValue_ * (HeroGlobal.Instance.haveItemList_g[itemId] - 1));
-			}else if(itemId == ItemManager.MAX_ITEM_CNT){
+			}else if(itemId == 15){
 				itemThunderRate_ = info.defaltValue_ + (info.addValue_ * (HeroGlobal.Instance.haveItemList_g[itemId] - 1));
 			}
 		

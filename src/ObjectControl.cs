@@ -108,7 +108,7 @@ public class ObjectControl : MonoBehaviour {
 				// fever-ready state is cleared and its gauge hidden.
 				if(jumpMoveProgress_ >= 4){
 					
-					if(objectId_ == 1 && !unitManager_.bFeverTime_){
+					if(objectId_ == HeroUnitManager.OBJECT_FEVER && !unitManager_.bFeverTime_){
 						unitManager_.bFeverReady_ = false;
 						unitManager_.mainManager_.uiMainManager_.gameUIManager_.feverTimeGageTween_.Play(false);
 					}
@@ -161,7 +161,7 @@ public class ObjectControl : MonoBehaviour {
 					bMoveState_ = false;
 					
 					// Object 4 also removes its quest UI when it leaves on the left.
-					if(objectId_ == 4){
+					if(objectId_ == (int)E_OBJECTTYPE.QUEST){
 						unitManager_.mainManager_.uiMainManager_.gameUIManager_.DismissQuestObject();
 					}
 					DestroyObject();
@@ -253,17 +253,17 @@ public class ObjectControl : MonoBehaviour {
 			
 			// Object 1 is removed when its touch count is 5; the count is assumed to be raised
 			// inside unitManager_.OnTouchObject.
-			if(objectId_ == 1 && touchCnt_ == 5){
+			if(objectId_ == HeroUnitManager.OBJECT_FEVER && touchCnt_ == HeroUnitManager.MAX_FEVER_TOUCH){
 				bMoveState_ = false;
 				DestroyObject();
 			}
 			
 			//sfx
-			if(objectId_ == 1){
+			if(objectId_ == HeroUnitManager.OBJECT_FEVER){
 				unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_FEVER);
 			}
 			
-			if(objectId_ == 4){
+			if(objectId_ == (int)E_OBJECTTYPE.QUEST){
 				unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_QUEST_TOUCH);
 				
 				bMoveState_ = false;

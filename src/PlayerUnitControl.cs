@@ -27,8 +27,7 @@ public class PlayerUnitControl : MonoBehaviour {
     public const int TARGET_DIRECTION_RIGHT = 3;                           // 대상이 오른쪽에 있는지
 
     /// <summary>
-    /// Delay before returning to idle after arriving, and also the frame interval of the move-start
-    /// effect.
+    /// Delay before returning to idle after arriving.
     /// </summary>
     public const float DEFALT_MOVE_END_AFTER_WAIT_TIME = 0.1f;             // 이동 끝날 때 대기하는 시간
     public const float DEFALT_MOVE_SPEED_TIME = 0.4f;                      // 유닛 이동 속도
@@ -188,9 +187,9 @@ public class PlayerUnitControl : MonoBehaviour {
                         // chance.
                         int getPercent = (int)(targetEnemyUnitControl_.npcInfo_.winRate_ * 10f);
                         if (targetEnemyUnitControl_.bStrong_) {
-                            // Strong enemies keep only 40% of the base chance; the move speed
-                            // constant doubles as that factor, e.g. 455 becomes 182.
-                            getPercent = (int)(getPercent * DEFALT_MOVE_SPEED_TIME);
+                            // Strong enemies keep only 40% of the base chance, e.g. 455 becomes
+                            // 182.
+                            getPercent = (int)(getPercent * 0.4f);
                         }
                         int npcWinRateUp = unitManager_.statusManager_.GetNpcWinRate();
                         getPercent += npcWinRateUp;
@@ -539,7 +538,7 @@ public class PlayerUnitControl : MonoBehaviour {
         effectPosition_ = myTransform_.localPosition;
         effectPosition_.x += 2f;
         effectPosition_.y -= 55f;
-        moveStartEffect_.CreateEffect(effectPosition_, "effect1_", 3, DEFALT_MOVE_END_AFTER_WAIT_TIME, false, 0f);
+        moveStartEffect_.CreateEffect(effectPosition_, "effect1_", 3, 0.1f, false, 0f);
         // Freezes frames and movement until WaitAndMove starts the target move 0.3 seconds later.
         unitState_ = STATE_NOTHING;
 

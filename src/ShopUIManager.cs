@@ -324,11 +324,10 @@ public class ShopUIManager : MonoBehaviour
             progressNpcSprite_[i].spriteName    = "arrow_gr";            
         }
 
-        // Stat type 2 is the wear track, 1 power and 4 luck, as shown by the matching prefs keys.
-        // The lookup asks for the next level, and a null result means the track is maxed and shows
-        // "Complete".
+        // The wear track upgrades HP. The lookup asks for the next level, and a null result means
+        // the track is maxed and shows "Complete".
         int levelStatusUp       = PlayerPrefs.GetInt("LevelStatusUpHP");        
-        StatusInfo statusInfo   = HeroGlobal.Instance.GetStatusInfo(2, levelStatusUp + 1);
+        StatusInfo statusInfo   = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.HP, levelStatusUp + 1);
         if (statusInfo != null)
         {
             HeroGlobal.Instance.ClearString();
@@ -347,7 +346,7 @@ public class ShopUIManager : MonoBehaviour
         }
 
         levelStatusUp           = PlayerPrefs.GetInt("LevelStatusUpPow");
-        statusInfo              = HeroGlobal.Instance.GetStatusInfo(1, levelStatusUp + 1);
+        statusInfo              = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.PowerUp, levelStatusUp + 1);
         if (statusInfo != null)
         {
             HeroGlobal.Instance.ClearString();
@@ -364,7 +363,7 @@ public class ShopUIManager : MonoBehaviour
         }
 
         levelStatusUp =PlayerPrefs.GetInt("LevelStatusUpLucky");
-        statusInfo = HeroGlobal.Instance.GetStatusInfo(4, levelStatusUp + 1);
+        statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.Lucky, levelStatusUp + 1);
         if (statusInfo != null)
         {
             HeroGlobal.Instance.ClearString();
@@ -588,7 +587,7 @@ public class ShopUIManager : MonoBehaviour
     {   
         int levelStatusUp   = PlayerPrefs.GetInt("LevelStatusUpHP");
         int myGold          = PlayerPrefs.GetInt("MyGold");
-        StatusInfo statusInfo = HeroGlobal.Instance.GetStatusInfo(2, levelStatusUp + 1);
+        StatusInfo statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.HP, levelStatusUp + 1);
         if (statusInfo != null)
         {
             if (statusInfo.spendGold_ > myGold)
@@ -623,7 +622,7 @@ public class ShopUIManager : MonoBehaviour
         levelStatusUp++;
         PlayerPrefs.SetInt("LevelStatusUpHP", levelStatusUp);
         // Look ahead to the level after the one just bought for the new price label.
-        statusInfo = HeroGlobal.Instance.GetStatusInfo(2, levelStatusUp + 1);
+        statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.HP, levelStatusUp + 1);
         if (statusInfo != null)
         {
             HeroGlobal.Instance.ClearString();
@@ -670,7 +669,7 @@ public class ShopUIManager : MonoBehaviour
         
         // Wear raises max HP, so the stat is saved before the HP slots are redrawn from
         // GetAddMaxHp.
-        statusManager_.SaveStatusUp(2, levelStatusUp);
+        statusManager_.SaveStatusUp((int)StatusUpType.HP, levelStatusUp);
 
 
         // Only turns slots on: max HP grows with this upgrade, so no slot needs hiding.
@@ -689,7 +688,7 @@ public class ShopUIManager : MonoBehaviour
     {
         int levelStatusUp   = PlayerPrefs.GetInt("LevelStatusUpPow");
         int myGold          = PlayerPrefs.GetInt("MyGold");
-        StatusInfo statusInfo = HeroGlobal.Instance.GetStatusInfo(1, levelStatusUp + 1);
+        StatusInfo statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.PowerUp, levelStatusUp + 1);
         if (statusInfo != null)
         {
             if (statusInfo.spendGold_ > myGold)
@@ -721,7 +720,7 @@ public class ShopUIManager : MonoBehaviour
 
         levelStatusUp++;
         PlayerPrefs.SetInt("LevelStatusUpPow", levelStatusUp);
-        statusInfo = HeroGlobal.Instance.GetStatusInfo(1, levelStatusUp + 1);
+        statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.PowerUp, levelStatusUp + 1);
         if (statusInfo != null)
         {
             HeroGlobal.Instance.ClearString();
@@ -737,7 +736,7 @@ public class ShopUIManager : MonoBehaviour
             progressPowerSprite_[i].spriteName = "arrow_ye";
         }
 
-        statusManager_.SaveStatusUp(1, levelStatusUp);
+        statusManager_.SaveStatusUp((int)StatusUpType.PowerUp, levelStatusUp);
     }
     /// <summary>
     /// Same purchase flow as wear for stat type 4, with no appearance change.
@@ -746,7 +745,7 @@ public class ShopUIManager : MonoBehaviour
     {
         int levelStatusUp   = PlayerPrefs.GetInt("LevelStatusUpLucky");
         int myGold          = PlayerPrefs.GetInt("MyGold");
-        StatusInfo statusInfo = HeroGlobal.Instance.GetStatusInfo(4, levelStatusUp + 1);
+        StatusInfo statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.Lucky, levelStatusUp + 1);
         if (statusInfo != null)
         {
             if (statusInfo.spendGold_ > myGold)
@@ -778,7 +777,7 @@ public class ShopUIManager : MonoBehaviour
 
         levelStatusUp++;
         PlayerPrefs.SetInt("LevelStatusUpLucky", levelStatusUp);
-        statusInfo = HeroGlobal.Instance.GetStatusInfo(4, levelStatusUp + 1);
+        statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.Lucky, levelStatusUp + 1);
         if (statusInfo != null)
         {
             HeroGlobal.Instance.ClearString();
@@ -794,7 +793,7 @@ public class ShopUIManager : MonoBehaviour
             progressLuckySprite_[i].spriteName = "arrow_ye";
         }
 
-        statusManager_.SaveStatusUp(4, levelStatusUp);
+        statusManager_.SaveStatusUp((int)StatusUpType.Lucky, levelStatusUp);
     }
     /// <summary>
     /// Ally-capacity purchase. After saving, the unit manager recomputes its ally spawn interval
@@ -919,7 +918,7 @@ public class ShopUIManager : MonoBehaviour
     {
         int levelStatusUp   = PlayerPrefs.GetInt("LevelStatusUpHP");
         int myGold          = PlayerPrefs.GetInt("MyGold");
-        StatusInfo statusInfo = HeroGlobal.Instance.GetStatusInfo(2, levelStatusUp + 1);
+        StatusInfo statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.HP, levelStatusUp + 1);
         if (statusInfo != null)
         {
             if (statusInfo.spendGold_ <= myGold)
@@ -929,7 +928,7 @@ public class ShopUIManager : MonoBehaviour
         }
 
         levelStatusUp = PlayerPrefs.GetInt("LevelStatusUpPow");
-        statusInfo = HeroGlobal.Instance.GetStatusInfo(1, levelStatusUp + 1);
+        statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.PowerUp, levelStatusUp + 1);
         if (statusInfo != null)
         {
             if (statusInfo.spendGold_ <= myGold)
@@ -939,7 +938,7 @@ public class ShopUIManager : MonoBehaviour
         }
 
         levelStatusUp = PlayerPrefs.GetInt("LevelStatusUpLucky");
-        statusInfo = HeroGlobal.Instance.GetStatusInfo(4, levelStatusUp + 1);
+        statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.Lucky, levelStatusUp + 1);
         if (statusInfo != null)
         {
             if (statusInfo.spendGold_ <= myGold)

@@ -174,21 +174,21 @@ public class StatusManager : MonoBehaviour {
         statusUpLucky_ = 0f;
 
         int level = PlayerPrefs.GetInt("LevelStatusUpPow");
-	    StatusInfo statusInfo = HeroGlobal.Instance.GetStatusInfo(1, level);
+	    StatusInfo statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.PowerUp, level);
         if (statusInfo != null)
         {
             statusUpPow_ = (int) statusInfo.value_;
         }
 
         level = PlayerPrefs.GetInt("LevelStatusUpHP");
-		statusInfo = HeroGlobal.Instance.GetStatusInfo(2, level);
+		statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.HP, level);
         if (statusInfo != null)
         {
             statusUpHP_ = (int) statusInfo.value_;
         }
 
         level = PlayerPrefs.GetInt("LevelStatusUpLucky");
-		statusInfo = HeroGlobal.Instance.GetStatusInfo(4, level);
+		statusInfo = HeroGlobal.Instance.GetStatusInfo((int)StatusUpType.Lucky, level);
         if (statusInfo != null)
         {
             statusUpLucky_ = statusInfo.value_;

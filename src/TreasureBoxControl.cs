@@ -101,7 +101,7 @@ public class TreasureBoxControl : MonoBehaviour {
 		{
 			// Random.Range(0, 100) gives 0 to 99, so values below 10 mean a 10% chance of the big
 			// soul reward.
-			int rand	= Random.Range(0, REWARD_SOUL);
+			int rand	= Random.Range(0, 100);
 			if(rand	< 10)
 			{
 				int soul	= PlayerPrefs.GetInt("MySoul");
@@ -113,8 +113,8 @@ public class TreasureBoxControl : MonoBehaviour {
 			else
 			{
 				int potionCnt	= PlayerPrefs.GetInt("PotionCnt");
-				// At the potion cap of 9, the smaller soul reward is given instead of a potion.
-				if(potionCnt	== 9)
+				// At the potion cap, the smaller soul reward is given instead of a potion.
+				if(potionCnt	== ShopUIManager.MAX_POTION_CNT)
 				{
 					int soul	= PlayerPrefs.GetInt("MySoul");
 					soul		+= AD_REWARD_SOUL;
@@ -125,8 +125,8 @@ public class TreasureBoxControl : MonoBehaviour {
 				else
 				{
 					potionCnt++;
-					if(potionCnt	>= 9)
-						potionCnt	= 9;
+					if(potionCnt	>= ShopUIManager.MAX_POTION_CNT)
+						potionCnt	= ShopUIManager.MAX_POTION_CNT;
 					PlayerPrefs.SetInt("PotionCnt", potionCnt);
 					Invoke("ShowPotionGetTween", 0.5f);
 				}
