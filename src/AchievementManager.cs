@@ -149,48 +149,48 @@ public class AchievementManager : MonoBehaviour {
 
 	public void SetType6() {
 
-		int playCnt = PlayerPrefs.GetInt("FieldUnitFailCnt");
-		playCnt++;
-		PlayerPrefs.SetInt("FieldUnitFailCnt", playCnt);
+		int failCnt = PlayerPrefs.GetInt("FieldUnitFailCnt");
+		failCnt++;
+		PlayerPrefs.SetInt("FieldUnitFailCnt", failCnt);
 
-		if (playCnt >= 10) {
+		if (failCnt >= 10) {
 			UpdateTitle(29);
 		}
 	}
 
 	public void SetType7() {
 
-		int playCnt = PlayerPrefs.GetInt("FieldUnitClearCnt");
-		playCnt++;
-		PlayerPrefs.SetInt("FieldUnitClearCnt", playCnt);
+		int clearCnt = PlayerPrefs.GetInt("FieldUnitClearCnt");
+		clearCnt++;
+		PlayerPrefs.SetInt("FieldUnitClearCnt", clearCnt);
 
-		if (playCnt >= 100) {
+		if (clearCnt >= 100) {
 			UpdateTitle(30);
 		}
-		if (playCnt >= 500) {
+		if (clearCnt >= 500) {
 			UpdateTitle(31);
 		}
-		if (playCnt >= 800) {
+		if (clearCnt >= 800) {
 			UpdateTitle(32);
 		}
-		if (playCnt >= 1000) {
+		if (clearCnt >= 1000) {
 			UpdateTitle(33);
 		}
-		if (playCnt >= 5000) {
+		if (clearCnt >= 5000) {
 			UpdateTitle(34);
 		}
 	}
 
 	public void SetType8() {
 
-		int playCnt = PlayerPrefs.GetInt("ScreenShotCnt");
-		playCnt++;
-		PlayerPrefs.SetInt("ScreenShotCnt", playCnt);
+		int screenShotCnt = PlayerPrefs.GetInt("ScreenShotCnt");
+		screenShotCnt++;
+		PlayerPrefs.SetInt("ScreenShotCnt", screenShotCnt);
 		
-		if (playCnt >= 10) {
+		if (screenShotCnt >= 10) {
 			UpdateTitle(35);
 		}
-		if (playCnt >= 50) {
+		if (screenShotCnt >= 50) {
 			UpdateTitle(36);
 		}
 	}
@@ -236,18 +236,18 @@ public class AchievementManager : MonoBehaviour {
 		}
 	}
 
-	public void SetType14(int bulidUp) {
+	public void SetType14(int buildUp) {
 
-		if (bulidUp == 1) {
+		if (buildUp == 1) {
 			UpdateTitle(44);
 		}
-		if (bulidUp == 3) {
+		if (buildUp == 3) {
 			UpdateTitle(45);
 		}
-		if (bulidUp == 6) {
+		if (buildUp == 6) {
 			UpdateTitle(46);
 		}
-		if (bulidUp == 10) {
+		if (buildUp == 10) {
 			UpdateTitle(47);
 		}
 	}

@@ -166,14 +166,14 @@ public class AchievementTitleScrollManager : MonoBehaviour
 
 		// 클리어 판정
 		HeroGlobal.Instance.ClearString();
-		string achievementName = HeroGlobal.Instance.stringBuilder_.AppendFormat( "AchievementClear{0}", itemIdList_[checkIndex] ).ToString();
+		string clearKey = HeroGlobal.Instance.stringBuilder_.AppendFormat( "AchievementClear{0}", itemIdList_[checkIndex] ).ToString();
 		// A title counts as cleared only when its stored flag is exactly 1; a missing key reads as
 		// 0.
-		int bAchievementClear = PlayerPrefs.GetInt( achievementName );
+		int clearFlag = PlayerPrefs.GetInt( clearKey );
 
 		// 클리어값이 있는경우
 		bool bClear = false;
-		if( bAchievementClear == 1 )
+		if( clearFlag == 1 )
 		{
 			bClear = true;
 		}

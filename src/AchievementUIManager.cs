@@ -228,9 +228,9 @@ public class AchievementUIManager : MonoBehaviour
 
 		//처리 중에는 다른버튼 조작을 금지
 		bDisableButton_ = true;
-		// 6/20 gives a 0.3 s lock; EnableButton is called by name through Invoke, so renaming it
-		// quietly stops the buttons from unlocking.
-		Invoke( "EnableButton", (float)(6f/20f) );
+		// EnableButton is called by name through Invoke, so renaming it quietly stops the buttons
+		// from unlocking.
+		Invoke( "EnableButton", 0.3f );
 
 		// 업적 UI 표시가 OFF라는 것을 알림
 		bShow_ = false;
@@ -254,7 +254,7 @@ public class AchievementUIManager : MonoBehaviour
 
 		//처리 중에는 다른버튼 조작을 금지
 		bDisableButton_ = true;
-		Invoke( "EnableButton", (float)(6f/20f) );
+		Invoke( "EnableButton", 0.3f );
 
 		// 업적 UI 표시가 OFF라는 것을 알림
 		bShow_ = false;
@@ -278,7 +278,7 @@ public class AchievementUIManager : MonoBehaviour
 
 		//처리 중에는 다른버튼 조작을 금지
 		bDisableButton_ = true;
-		Invoke( "EnableButton", (float)(6f/20f) );
+		Invoke( "EnableButton", 0.3f );
 
 		// Sub-screens hide this menu but leave bShow_ true, so it still counts as open while they
 		// are showing.
@@ -300,7 +300,7 @@ public class AchievementUIManager : MonoBehaviour
 
 		//처리 중에는 다른버튼 조작을 금지
 		bDisableButton_ = true;
-		Invoke( "EnableButton", (float)(6f/20f) );
+		Invoke( "EnableButton", 0.3f );
 
 		achievementTween_.Play( false );
 		itemBookUIManager_.SetEnableUI();
@@ -320,7 +320,7 @@ public class AchievementUIManager : MonoBehaviour
 
 		//처리 중에는 다른버튼 조작을 금지
 		bDisableButton_ = true;
-		Invoke( "EnableButton", (float)(6f/20f) );
+		Invoke( "EnableButton", 0.3f );
 
 		achievementTween_.Play( false );
 		equipBookUIManager_.SetEnableUI();
@@ -340,7 +340,7 @@ public class AchievementUIManager : MonoBehaviour
 
 		//처리 중에는 다른버튼 조작을 금지
 		bDisableButton_ = true;
-		Invoke( "EnableButton", (float)(6f/20f) );
+		Invoke( "EnableButton", 0.3f );
 
 		achievementTween_.Play( false );
 		enemyBookUIManager_.SetEnableUI();
@@ -360,7 +360,7 @@ public class AchievementUIManager : MonoBehaviour
 
 		//처리 중에는 다른버튼 조작을 금지
 		bDisableButton_ = true;
-		Invoke( "EnableButton", (float)(6f/20f) );
+		Invoke( "EnableButton", 0.3f );
 
 		achievementTween_.Play( false );
 		monsterBookUIManager_.SetEnableUI();

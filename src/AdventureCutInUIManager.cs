@@ -55,7 +55,7 @@ public class AdventureCutInUIManager : MonoBehaviour {
 
 	private Vector3 movePosition_ = new Vector3(0, 0, 0);
 
-	private Vector3[] hpHarOriginPostion_ = new Vector3[16];
+	private Vector3[] hpBarOriginPosition_ = new Vector3[16];
 
 	private Vector3 playerStartPosition_ = new Vector3(350, 50, 0);
 	private Vector3 playerCenterPosition_ = new Vector3(25, 50, 0);
@@ -109,7 +109,7 @@ public class AdventureCutInUIManager : MonoBehaviour {
 		myTransform_ = playerUnit_.transform;
 
 		for (int i=0; i<16; i++) {
-			hpHarOriginPostion_[i] = hpBar_[i].gameObject.transform.localPosition;
+			hpBarOriginPosition_[i] = hpBar_[i].gameObject.transform.localPosition;
 		}
 
 		//@ 포션 버튼 이벤트 추가
@@ -139,9 +139,9 @@ public class AdventureCutInUIManager : MonoBehaviour {
 			moveLerpTime_ += Time.deltaTime * moveSpeed_;
 
 			float xPos = Mathf.Lerp(moveStartPosition_.x, moveEndPosition_.x, moveLerpTime_);
-			float zPos = Mathf.Lerp(moveStartPosition_.y, moveEndPosition_.y, moveLerpTime_);
+			float yPos = Mathf.Lerp(moveStartPosition_.y, moveEndPosition_.y, moveLerpTime_);
 			movePosition_.x = xPos;
-			movePosition_.y = zPos;
+			movePosition_.y = yPos;
 			myTransform_.localPosition = movePosition_;
 
 			if (myTransform_.localPosition.x == moveEndPosition_.x) {
@@ -175,18 +175,18 @@ public class AdventureCutInUIManager : MonoBehaviour {
 
 		// Background numbering skips the boss stages 4 and 9. Example: id 5 uses AdventureBg4 and
 		// id 10 uses AdventureBg8.
-		int addIndex = 1;
+		int bgIndex = 1;
 		if (adventure.id_ <= 3) {
-			addIndex = adventure.id_;
+			bgIndex = adventure.id_;
 		}
 		else if (adventure.id_ > 3 && adventure.id_ <= 8) {
-			addIndex = adventure.id_ - 1;
+			bgIndex = adventure.id_ - 1;
 		}
 		else if (adventure.id_ > 8) {
-			addIndex = adventure.id_ - 2;
+			bgIndex = adventure.id_ - 2;
 		}
 		stringBuilder_.Remove(0, stringBuilder_.Length);
-		bgImage_.spriteName = stringBuilder_.AppendFormat("AdventureBg{0}", addIndex).ToString();
+		bgImage_.spriteName = stringBuilder_.AppendFormat("AdventureBg{0}", bgIndex).ToString();
 
 		string stageKey = string.Empty;
 		HeroGlobal.Instance.ClearString();
@@ -359,8 +359,8 @@ public class AdventureCutInUIManager : MonoBehaviour {
 			int successRate = (int)(adventure.successRate_ * 10);
 
 			adventureUIManager_.unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_ADVENTURE_HIT);
-			int addTemp = adventureUIManager_.unitManager_.statusManager_.GetAdventureWinRate();
-			successRate += addTemp;
+			int winRateUp = adventureUIManager_.unitManager_.statusManager_.GetAdventureWinRate();
+			successRate += winRateUp;
 			// Random.Range with ints excludes the upper bound, so the roll is 0..1000 inclusive; a
 			// total of 1000 or more always wins.
 			if (successRate >= UnityEngine.Random.Range(0, 1001)) {
@@ -545,10 +545,10 @@ public class AdventureCutInUIManager : MonoBehaviour {
 			adventureUIManager_.uiMainManager_.gameUIManager_.UpdateClassName();
 
 			AdventureInfo adventure = HeroGlobal.Instance.adventureTable_g[selectedAdventureId_];
-			HeroLevelInfo heroTemp = HeroGlobal.Instance.heroLevelTable_g[HeroGlobal.Instance.myHeroInfo_g.level_];
+			HeroLevelInfo heroLevelInfo = HeroGlobal.Instance.heroLevelTable_g[HeroGlobal.Instance.myHeroInfo_g.level_];
 			// Clear score is the stage base score multiplied by the hero's level factor, added to
 			// the saved total.
-			int addScore = adventure.getClearScore_ * heroTemp.adventureClearScore_;
+			int addScore = adventure.getClearScore_ * heroLevelInfo.adventureClearScore_;
 			int defaultScore =  PlayerPrefs.GetInt("MyScore");
 			PlayerPrefs.SetInt("MyScore", defaultScore + addScore);
 			adventureUIManager_.uiMainManager_.mainManager_.unitManager_.mainManager_.uiMainManager_.gameUIManager_.UpdateMyScore(defaultScore, defaultScore + addScore);
@@ -564,7 +564,7 @@ public class AdventureCutInUIManager : MonoBehaviour {
 			ItemInfo item = null;
 			dropItemList_.Clear();
 
-			int ariaTempCnt = PlayerPrefs.GetInt("GenerationCnt");
+			int generationCnt = PlayerPrefs.GetInt("GenerationCnt");
 
 			// itemTable_g is looked up by id starting at 1, so ids are expected to run 1..Count
 			// without gaps.
@@ -572,23 +572,23 @@ public class AdventureCutInUIManager : MonoBehaviour {
 				item = HeroGlobal.Instance.itemTable_g[i + 1];
 				// Some items are held back until "GenerationCnt" reaches a threshold: id 8 needs
 				// 15, 9 needs 2, 11 needs 3, 13 needs 5, 15 needs 10.
-				if (item.id_ == 8 && ariaTempCnt < 15) {
+				if (item.id_ == 8 && generationCnt < 15) {
 					continue;
 				}
 
-				if (item.id_ == 9 && ariaTempCnt < 2) {
+				if (item.id_ == 9 && generationCnt < 2) {
 					continue;
 				}
 
-				if (item.id_ == 11 && ariaTempCnt < 3) {
+				if (item.id_ == 11 && generationCnt < 3) {
 					continue;
 				}
 
-				if (item.id_ == 13 && ariaTempCnt < 5) {
+				if (item.id_ == 13 && generationCnt < 5) {
 					continue;
 				}
 
-				if (item.id_ == 15 && ariaTempCnt < 10) {
+				if (item.id_ == 15 && generationCnt < 10) {
 					continue;
 				}
 
@@ -605,8 +605,8 @@ public class AdventureCutInUIManager : MonoBehaviour {
 				// Drop chance uses the same 0..1000 scale as the win roll, with the drop-rate
 				// bonus added.
 				int successRate = (int)(item.dropRate_ * 10);
-				int addTemp = adventureUIManager_.unitManager_.statusManager_.GetItemDropRateUp();
-				successRate += addTemp;
+				int dropRateUp = adventureUIManager_.unitManager_.statusManager_.GetItemDropRateUp();
+				successRate += dropRateUp;
 				if (successRate >= UnityEngine.Random.Range(0, 1001)) {
 					bResultGetItem_ = true;
 					resultValue_ = itemId;
@@ -645,23 +645,23 @@ public class AdventureCutInUIManager : MonoBehaviour {
 										continue;
 									}
 
-									if (item.id_ == 8 && ariaTempCnt < 15) {
+									if (item.id_ == 8 && generationCnt < 15) {
 										continue;
 									}
 
-									if (item.id_ == 9 && ariaTempCnt < 2) {
+									if (item.id_ == 9 && generationCnt < 2) {
 										continue;
 									}
 
-									if (item.id_ == 11 && ariaTempCnt < 3) {
+									if (item.id_ == 11 && generationCnt < 3) {
 										continue;
 									}
 
-									if (item.id_ == 13 && ariaTempCnt < 5) {
+									if (item.id_ == 13 && generationCnt < 5) {
 										continue;
 									}
 
-									if (item.id_ == 15 && ariaTempCnt < 10) {
+									if (item.id_ == 15 && generationCnt < 10) {
 										continue;
 									}
 
@@ -711,23 +711,23 @@ public class AdventureCutInUIManager : MonoBehaviour {
 								continue;
 							}
 
-							if (item.id_ == 8 && ariaTempCnt < 15) {
+							if (item.id_ == 8 && generationCnt < 15) {
 								continue;
 							}
 
-							if (item.id_ == 9 && ariaTempCnt < 2) {
+							if (item.id_ == 9 && generationCnt < 2) {
 								continue;
 							}
 
-							if (item.id_ == 11 && ariaTempCnt < 3) {
+							if (item.id_ == 11 && generationCnt < 3) {
 								continue;
 							}
 
-							if (item.id_ == 13 && ariaTempCnt < 5) {
+							if (item.id_ == 13 && generationCnt < 5) {
 								continue;
 							}
 
-							if (item.id_ == 15 && ariaTempCnt < 10) {
+							if (item.id_ == 15 && generationCnt < 10) {
 								continue;
 							}
 
@@ -762,7 +762,7 @@ public class AdventureCutInUIManager : MonoBehaviour {
 						AddItem(4);
 						AddItem(6);
 						AddItem(7);
-						if (ariaTempCnt > 1) {
+						if (generationCnt > 1) {
 							AddItem(9);
 						}
 						AddItem(12);
@@ -859,7 +859,7 @@ public class AdventureCutInUIManager : MonoBehaviour {
 				break;
 			}
 			hpBar_[i].gameObject.SetActive(true);
-			hpBar_[i].gameObject.transform.localPosition = hpHarOriginPostion_[i];
+			hpBar_[i].gameObject.transform.localPosition = hpBarOriginPosition_[i];
 		}
 
 		// Integer HP is cast to float so the gauge gets a fraction between 0 and 1 rather than an

@@ -216,17 +216,17 @@ public class GameTableLoader : MonoBehaviour {
 		// partsFileName_ and partsRange_ are filled in the same order, so index 0 in both lists is
 		// part 1 and index 1 is part 2. The lists start empty, so each record holds exactly two
 		// entries.
-		HeroResourceInfo heroResourInfo = new HeroResourceInfo();
+		HeroResourceInfo heroResourceInfo = new HeroResourceInfo();
 				
-		heroResourInfo.id_   = heroResourceData.Datas[i].Id;
-		heroResourInfo.name_ = heroResourceData.Datas[i].Name;
-		heroResourInfo.partsFileName_.Add(heroResourceData.Datas[i].Parts1FileName);
-		heroResourInfo.partsFileName_.Add(heroResourceData.Datas[i].Parts2FileName);
+		heroResourceInfo.id_   = heroResourceData.Datas[i].Id;
+		heroResourceInfo.name_ = heroResourceData.Datas[i].Name;
+		heroResourceInfo.partsFileName_.Add(heroResourceData.Datas[i].Parts1FileName);
+		heroResourceInfo.partsFileName_.Add(heroResourceData.Datas[i].Parts2FileName);
 		
-		heroResourInfo.partsRange_.Add(heroResourceData.Datas[i].Parts1Range);
-		heroResourInfo.partsRange_.Add(heroResourceData.Datas[i].Parts2Range);
+		heroResourceInfo.partsRange_.Add(heroResourceData.Datas[i].Parts1Range);
+		heroResourceInfo.partsRange_.Add(heroResourceData.Datas[i].Parts2Range);
 		//テーブルに保存
-		HeroGlobal.Instance.heroResourceTable_g.Add(heroResourInfo.id_,heroResourInfo);
+		HeroGlobal.Instance.heroResourceTable_g.Add(heroResourceInfo.id_,heroResourceInfo);
 	}
 	
 	//NPCテーブル読み込み

@@ -67,7 +67,7 @@ public class HeroGameUIManager : MonoBehaviour
 	/// </summary>
 	public System.Text.StringBuilder stringBuilder_ = new System.Text.StringBuilder();
 	public List<int> gainExpList_ = new List<int>();
-	private Vector3[] hpHarOriginPostion_ = new Vector3[16];
+	private Vector3[] hpBarOriginPosition_ = new Vector3[16];
 	private Vector3 feverStartEffectPosition_ = new Vector3(300, 100, 0);
 	public Vector3 effectPosition_ = new Vector3(0, 0, 0);
 	public Vector3 upgradeIconPosition_ = new Vector3(-40, 30, 0);
@@ -153,7 +153,7 @@ public class HeroGameUIManager : MonoBehaviour
 		// them.
 		for(int i = 0; i < 16; ++i)
 		{
-			hpHarOriginPostion_[i] = hpBar_[i].gameObject.transform.localPosition;
+			hpBarOriginPosition_[i] = hpBar_[i].gameObject.transform.localPosition;
 		}
 
 		blinkLowTween_.gameObject.SetActive(false);
@@ -254,8 +254,7 @@ public class HeroGameUIManager : MonoBehaviour
 			// takes about 0.5 s (rate 2), gold about 0.2 s (rate 5) and score about 0.25 s (rate
 			// 4). Reaching t = 1 yields the end value, which clears the flag.
 			fGainExpTime_ += Time.deltaTime * 2.0f;
-			float floatValue = Mathf.Lerp (startExp_, endExp_, fGainExpTime_);
-			int exp = (int)floatValue;
+			int exp = (int)Mathf.Lerp (startExp_, endExp_, fGainExpTime_);
 
 			if (exp >= endExp_)
 			{
@@ -266,8 +265,7 @@ public class HeroGameUIManager : MonoBehaviour
 		if (bGainGoldEffect_)
 		{
 			fGainGoldTime_ += Time.deltaTime * 5.0f;
-			float floatValue = Mathf.Lerp (startGold_, endGold_, fGainGoldTime_);
-			int gold = (int)floatValue;
+			int gold = (int)Mathf.Lerp (startGold_, endGold_, fGainGoldTime_);
 			
 			if (gold >= endGold_)
 			{
@@ -281,8 +279,7 @@ public class HeroGameUIManager : MonoBehaviour
 		if (bGainScoreEffect_)
 		{
 			fGainScoreTime_ += Time.deltaTime * 4.0f;
-			float floatValue = Mathf.Lerp (startScore_, endScore_, fGainScoreTime_);
-			int score = (int)floatValue;
+			int score = (int)Mathf.Lerp (startScore_, endScore_, fGainScoreTime_);
 			
 			if (score >= endScore_)
 			{
@@ -382,19 +379,19 @@ public class HeroGameUIManager : MonoBehaviour
 				
 				// Hours are dropped by % 3600. For example, 125 shows as 02:05, and 3725 also
 				// shows as 02:05.
-				int minues = (int)((questLimitTime_ % 3600) / 60);
-				int seconds = (int)((questLimitTime_ % 3600) % 60);
+				int minutes = (questLimitTime_ % 3600) / 60;
+				int seconds = (questLimitTime_ % 3600) % 60;
 
 				stringBuilder_.Remove(0, stringBuilder_.Length);
 
 				// The leading zero is added by hand so minutes and seconds are always two digits.
-				if (minues > 9)
+				if (minutes > 9)
 				{
-					stringBuilder_.AppendFormat("{0}:", minues);
+					stringBuilder_.AppendFormat("{0}:", minutes);
 				}
 				else
 				{
-					stringBuilder_.AppendFormat("0{0}:", minues);
+					stringBuilder_.AppendFormat("0{0}:", minutes);
 				}
 				
 				if (seconds > 9)
@@ -414,18 +411,18 @@ public class HeroGameUIManager : MonoBehaviour
 			{
 				bQuestLimitTimer_ = false;
 
-				int minues = (int)((questLimitTime_ % 3600) / 60);
-				int seconds = (int)((questLimitTime_ % 3600) % 60);
+				int minutes = (questLimitTime_ % 3600) / 60;
+				int seconds = (questLimitTime_ % 3600) % 60;
 
 				stringBuilder_.Remove(0, stringBuilder_.Length);
 
-				if (minues > 9)
+				if (minutes > 9)
 				{
-					stringBuilder_.AppendFormat("{0}:", minues);
+					stringBuilder_.AppendFormat("{0}:", minutes);
 				}
 				else
 				{
-					stringBuilder_.AppendFormat("0{0}:", minues);
+					stringBuilder_.AppendFormat("0{0}:", minutes);
 				}
 				
 				if (seconds > 9)
@@ -701,7 +698,7 @@ public class HeroGameUIManager : MonoBehaviour
 		for (int i = 0; i < HeroGlobal.Instance.myHeroInfo_g.hp_; ++i)
 		{
 			hpBar_[i].gameObject.SetActive(true);
-			hpBar_[i].gameObject.transform.localPosition = hpHarOriginPostion_[i];
+			hpBar_[i].gameObject.transform.localPosition = hpBarOriginPosition_[i];
 		}
 
 		UpdateAdevntureButton();
@@ -947,7 +944,7 @@ public class HeroGameUIManager : MonoBehaviour
 		for (int i = 0; i < HeroGlobal.Instance.myHeroInfo_g.hp_; ++i)
 		{
 			hpBar_[i].gameObject.SetActive(true);
-			hpBar_[i].gameObject.transform.localPosition = hpHarOriginPostion_[i];
+			hpBar_[i].gameObject.transform.localPosition = hpBarOriginPosition_[i];
 		}
 	}
 
@@ -1187,17 +1184,17 @@ public class HeroGameUIManager : MonoBehaviour
 			
 			// The limit is in seconds and is counted down once per tick in FixedUpdate.
 			questLimitTime_ = selectedQuestInfo_.limitTime_;
-			int minues = (int)((questLimitTime_ % 3600) / 60);
-			int seconds = (int)((questLimitTime_ % 3600) % 60);
+			int minutes = (questLimitTime_ % 3600) / 60;
+			int seconds = (questLimitTime_ % 3600) % 60;
 			stringBuilder_.Remove(0, stringBuilder_.Length);
 			
-			if (minues > 9)
+			if (minutes > 9)
 			{
-				stringBuilder_.AppendFormat("{0}:", minues);
+				stringBuilder_.AppendFormat("{0}:", minutes);
 			}
 			else
 			{
-				stringBuilder_.AppendFormat("0{0}:", minues);
+				stringBuilder_.AppendFormat("0{0}:", minutes);
 			}
 			
 			if (seconds > 9)

@@ -109,11 +109,11 @@ public class ItemBookScrollManager : MonoBehaviour {
         }
         
         ItemInfo item = HeroGlobal.Instance.itemTable_g[itemIdList_[realIndex]];
-        int hi = HeroGlobal.Instance.haveItemList_g[itemIdList_[realIndex]];
+        int haveItem = HeroGlobal.Instance.haveItemList_g[itemIdList_[realIndex]];
 		
 		bool bShow = false;
 		// A count of 0 means not owned; the slot still shows the name but dimmed.
-		if(hi>0)
+		if(haveItem>0)
         {
         	bShow = true;
         }

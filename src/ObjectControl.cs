@@ -216,11 +216,9 @@ public class ObjectControl : MonoBehaviour {
 			myTransform_.localPosition = movingPosition_;
 		}
 		
-		int tempInt = 0;
 		for(int i = 0; i < info.frameCnt_; i++){
-			tempInt = i + 1;
 			stringBuilder_.Remove(0, stringBuilder_.Length);
-			spriteNames_[i] = stringBuilder_.AppendFormat("{0}{1}", info.resourceFileName_, tempInt).ToString();
+			spriteNames_[i] = stringBuilder_.AppendFormat("{0}{1}", info.resourceFileName_, i + 1).ToString();
 		}
 		
 		frameTimer_.Start();

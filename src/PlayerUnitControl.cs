@@ -202,14 +202,14 @@ public class PlayerUnitControl : MonoBehaviour {
                         // wins and 0 still wins on a roll of 0.
                         if (getPercent >= Random.Range(0, 1001)) {
                             // 죽이기 성공
-                            string gradeString = string.Empty;
+                            string killCntKey = string.Empty;
                             HeroGlobal.Instance.ClearString();
                             // Per-enemy kill counters are stored under keys like "EnemyKillCnt"
                             // followed by the id.
-                            gradeString = HeroGlobal.Instance.stringBuilder_.AppendFormat("EnemyKillCnt{0}", targetEnemyUnitControl_.npcInfo_.id_).ToString();
-                            int killCnt = PlayerPrefs.GetInt(gradeString);
+                            killCntKey = HeroGlobal.Instance.stringBuilder_.AppendFormat("EnemyKillCnt{0}", targetEnemyUnitControl_.npcInfo_.id_).ToString();
+                            int killCnt = PlayerPrefs.GetInt(killCntKey);
                             killCnt += 1;
-                            PlayerPrefs.SetInt(gradeString, killCnt);
+                            PlayerPrefs.SetInt(killCntKey, killCnt);
                             unitManager_.mainManager_.achievementManager_.SetType7();
                             // Bonus percent is added on the base and truncated, e.g. 15 exp with
                             // 20% gives 15 + 3 = 18.
@@ -254,7 +254,7 @@ public class PlayerUnitControl : MonoBehaviour {
                                 unitManager_.mainManager_.PlaySound(HeroGameMainManager.SOUND_GOLD_GET);
                                 // Gold varies by up to half of getGold_ either way, e.g. 10 gives
                                 // 5..14; below 2 the range is empty and the offset is 0.
-                                int gainGoldRandom = Random.Range(0, (int)targetEnemyUnitControl_.npcInfo_.getGold_ / 2);
+                                int gainGoldRandom = Random.Range(0, targetEnemyUnitControl_.npcInfo_.getGold_ / 2);
                                 int gainGoldPlus = Random.Range(0, 2);
                                 int gainGold = 0;
                                 if (gainGoldPlus == 0) {

@@ -14,8 +14,7 @@ public class QuestScrollMoveControl : MonoBehaviour {
         gameObject.SetActive(true);
         gameObject.transform.localPosition = position;
         // Only y moves to 100; x stays at the given position.
-        float movePosition = 100f;
-        iTween.MoveTo(gameObject, iTween.Hash("isLocal", true, "y", movePosition, "time", 0.3f, "easetype", iTween.EaseType.easeInOutCirc, "oncomplete", "CompleteQuestScrollMoveDown"));
+        iTween.MoveTo(gameObject, iTween.Hash("isLocal", true, "y", 100f, "time", 0.3f, "easetype", iTween.EaseType.easeInOutCirc, "oncomplete", "CompleteQuestScrollMoveDown"));
     }
 
     /// <summary>

@@ -141,11 +141,11 @@ public class ScreenShotUIManager : MonoBehaviour
 		// CurrentDay is stored as a string. When it is missing or empty, day 1 is used.
 		// Convert.ToInt32 throws on non-numeric text.
 		int currentDay = 1;
-		string currentDayKey = PlayerPrefs.GetString("CurrentDay");
+		string currentDayText = PlayerPrefs.GetString("CurrentDay");
 	
-		if(currentDayKey.Length > 0)
+		if(currentDayText.Length > 0)
 		{
-			currentDay = Convert.ToInt32(currentDayKey);
+			currentDay = Convert.ToInt32(currentDayText);
 		}
 		
 		// Stays 0 for an unknown type, and a network never rewarded also reads 0 from PlayerPrefs,
