@@ -131,7 +131,7 @@ public class AdventureUIManager : MonoBehaviour
 
         AdventureInfo gameInfo = HeroGlobal.Instance.adventureTable_g[selectedAdventureId_];
 
-        // Boss adventures 4, 9 and 12 use BGM 4.
+        // Boss adventures 4, 9 and 12 use the boss BGM.
         if(gameInfo.id_ == 4 || gameInfo.id_ == 9 || gameInfo.id_ == 12)
         {
             unitManager_.mainManager_.PlayBgm(HeroGameMainManager.BGM_BOSS);

@@ -143,7 +143,7 @@ public class GameTableLoader : MonoBehaviour {
 	//テキストテーブル読み込み
 	HeroGlobal.Instance.ClearString();
 	// The shared builder must be cleared first, or the name would be appended to the previous one.
-	// For example, with nationString "JP" the file read is "LocalizeTextTable" followed by "JP".
+	// For example, with nationString "_Jpn" the file read is "LocalizeTextTable_Jpn".
 	fileName = HeroGlobal.Instance.stringBuilder_.AppendFormat("LocalizeTextTable{0}", nationString).ToString();
 	
 	// Dictionary.Add throws on a key that is already present, so each lookup is cleared before
@@ -232,7 +232,7 @@ public class GameTableLoader : MonoBehaviour {
 	//NPCテーブル読み込み
 	HeroGlobal.Instance.ClearString();
 	// The builder is reset before every language-specific name; skipping the reset would produce a
-	// name such as "LocalizeTextTableJPNPCTableJP".
+	// name such as "LocalizeTextTable_JpnNPCTable_Jpn".
 	fileName = HeroGlobal.Instance.stringBuilder_.AppendFormat("NPCTable{0}", nationString).ToString();
 	
 	HeroGlobal.Instance.heroNPCTable_g.Clear();

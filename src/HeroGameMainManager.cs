@@ -5,9 +5,6 @@ using System;
 using System.Collections.Generic;
 
 public class HeroGameMainManager : MonoBehaviour {
-    /// <summary>
-    /// Declared here but not read in this class.
-    /// </summary>
     public const int CNT_OFFSET = 1000000;
 
     // 사운드

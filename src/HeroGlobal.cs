@@ -390,7 +390,7 @@ public class HeroGlobal{
 	}
 	
 	/// <summary>
-	/// Picks a companion id by three-level band. Random.Range with int arguments excludes the upper
+	/// Picks a field enemy's NPC id by three-level band. Random.Range with int arguments excludes the upper
 	/// bound, so random is 0 to 99 and each cut point reads as a percentage. Levels up to 3 give id
 	/// 1 at 80% and id 2 at 20%. The middle bands split 20/60/20 across three consecutive ids.
 	/// </summary>

@@ -121,7 +121,7 @@ public class MonsterControl : MonoBehaviour {
 			
 			float x = Mathf.Lerp(moveStartPosition_.x, moveEndPosition_.x, moveLerpTime_);
 			float y = Mathf.Lerp(moveStartPosition_.y, moveEndPosition_.y, moveLerpTime_);
-			// Fades 1.5 times faster than it falls, so alpha reaches 0 at one third of the way...
+			// Fades 1.5 times faster than it falls, so alpha reaches 0 two thirds of the way down,
 			// at t of about 0.67.
 			float alpha = Mathf.Lerp(1, 0, moveLerpTime_ * 1.5f);
 			

@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public class PlayerUnitControl : MonoBehaviour {
 
-    /// <summary>
-    /// Not read anywhere in this file; win chances below come from the enemy's winRate_.
-    /// </summary>
     public const int MAX_NPC_PROGRESS = 4;                                // NPC 몬스터 윈 확률
 
     public const int MAX_FRAME_CNT = 4;                                    // 유닛 프레임 수
